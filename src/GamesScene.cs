@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Collections;
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 using Object = UnityEngine.Object;
 
 public class GamesScene : BaseScene{
@@ -83,13 +83,13 @@ public class GamesScene : BaseScene{
 		ShowPlayerInfo();
 		// Without a live session, everything below is skipped: the server requests, the popups and
 		// the config badges.
-		if(!RallatorContext.GetInstance().session.mConnected)	//-------------- No login.....................
+		if(!BemContext.GetInstance().session.mConnected)	//-------------- No login.....................
 			return;
 
 		bool isShow = false;
 		// Gender 0 means none has been chosen yet, so the gender dialog opens. isShow then
 		// suppresses the news popup so the two don't stack.
-		if(RallatorContext.GetInstance().mInfo.gender == (byte)0 && RallatorContext.GetInstance().session.mConnected){
+		if(BemContext.GetInstance().mInfo.gender == (byte)0 && BemContext.GetInstance().session.mConnected){
 
 			GameObject goUI =  GameObject.Find("UI Root");	
 			if(goUI == null)
@@ -100,22 +100,22 @@ public class GamesScene : BaseScene{
 			GameObject go = NGUITools.AddChild(goUI, (GameObject)prefab);
 			go.name ="PanelGender";
 		}
-		RallatorContext.GetInstance().session.UpdateBalance();
+		BemContext.GetInstance().session.UpdateBalance();
 
 		// Config is requested only once per context. Later visits reuse the cached list. When the
 		// server replies, event 20006 fills the cache and applies it.
-		if(RallatorContext.GetInstance().lstMoreConfig.Count == 0){
-			RallatorContext.GetInstance().session.GetMoreConfig();
+		if(BemContext.GetInstance().lstMoreConfig.Count == 0){
+			BemContext.GetInstance().session.GetMoreConfig();
 		}else{
 			SetMoreConfigData();
 		}
 	
 		//get notify
-		if(RallatorContext.GetInstance().isShowNews || isShow)
+		if(BemContext.GetInstance().isShowNews || isShow)
 			goBtnNews.transform.Find("SpriteNotify").gameObject.SetActive(false);
 		else{
 			ShowNews();
-			RallatorContext.GetInstance().isShowNews = true;
+			BemContext.GetInstance().isShowNews = true;
 		}
 
 		ShowKM();
@@ -125,21 +125,21 @@ public class GamesScene : BaseScene{
 		ShowSupport();
 		
 		string s = string.Empty;
-		foreach(string st in RallatorContext.GetInstance().lstDisableGame){
+		foreach(string st in BemContext.GetInstance().lstDisableGame){
 			s = s + st+" ";
 		}
 		Debug.Log("dis game ="+s);
 		
 		// Home messages work the same way. If the cache is empty they are fetched, and event 3550
 		// delivers them. Otherwise the cached ones go straight to the box.
-		if(RallatorContext.GetInstance().lstHomeMsg.Count == 0){
-			RallatorContext.GetInstance().session.GetHomeMessage();
+		if(BemContext.GetInstance().lstHomeMsg.Count == 0){
+			BemContext.GetInstance().session.GetHomeMessage();
 		}else{
 			GameObject goHomeMess = GameObject.Find("HomeMessageBox");
 			Debug.Log("goHomeMess = "+(goHomeMess==null ?  "null" :" not null" ));
 			if(goHomeMess != null){
 				HomeMessageScript script = goHomeMess.GetComponent<HomeMessageScript>();
-				script.AddMessage(RallatorContext.GetInstance().lstHomeMsg);
+				script.AddMessage(BemContext.GetInstance().lstHomeMsg);
 			}
 		}
 		
@@ -155,11 +155,11 @@ public class GamesScene : BaseScene{
 		if(goSprite == null)
 			return;
 	
-		if(RallatorContext.GetInstance().mInfo.gender == (byte)0){			//Gender = 0: no gender
+		if(BemContext.GetInstance().mInfo.gender == (byte)0){			//Gender = 0: no gender
 			goSprite.GetComponent<UISprite>().spriteName = "avatar_none";
-		}else if(RallatorContext.GetInstance().mInfo.gender == (byte)1){		// male
+		}else if(BemContext.GetInstance().mInfo.gender == (byte)1){		// male
 			goSprite.GetComponent<UISprite>().spriteName = "avatar_boy";
-		}else if(RallatorContext.GetInstance().mInfo.gender == (byte)2){		// Female
+		}else if(BemContext.GetInstance().mInfo.gender == (byte)2){		// Female
 			goSprite.GetComponent<UISprite>().spriteName = "avatar_girl";
 		}
 		
@@ -167,13 +167,13 @@ public class GamesScene : BaseScene{
 
 	public void ShowKM(){
 	
-		if(RallatorContext.GetInstance().isKoinOnSale){
+		if(BemContext.GetInstance().isKoinOnSale){
 			goKmGold.SetActive(true);
 		}
 	}
 
 	public void ShowNews(){
-		if (RallatorContext.GetInstance().lstServerMsg!=null && RallatorContext.GetInstance().lstServerMsg.Count > 0){
+		if (BemContext.GetInstance().lstServerMsg!=null && BemContext.GetInstance().lstServerMsg.Count > 0){
 			GameObject goUI =  GameObject.Find("UI Root");	
 			if(goUI == null)
 				return;
@@ -182,7 +182,7 @@ public class GamesScene : BaseScene{
 			
 			PanelServerMessage serverMsg =  go.GetComponent<PanelServerMessage>();
 			if(serverMsg!=null){
-				serverMsg.SetListServerMessage("Thông báo",RallatorContext.GetInstance().lstServerMsg);
+				serverMsg.SetListServerMessage("Thông báo",BemContext.GetInstance().lstServerMsg);
 			}
 			goBtnNews.transform.Find("SpriteNotify").gameObject.SetActive(false);
 		}else{
@@ -191,10 +191,10 @@ public class GamesScene : BaseScene{
 	}
 	
 	protected bool DisableGame(string game){
-		if(RallatorContext.GetInstance().lstDisableGame == null)
+		if(BemContext.GetInstance().lstDisableGame == null)
 			return false;
-		for(int i =0; i < RallatorContext.GetInstance().lstDisableGame.Count; i++){
-			if(RallatorContext.GetInstance().lstDisableGame[i].Equals(game)){
+		for(int i =0; i < BemContext.GetInstance().lstDisableGame.Count; i++){
+			if(BemContext.GetInstance().lstDisableGame[i].Equals(game)){
 				return true;
 			}
 		}
@@ -432,14 +432,14 @@ public class GamesScene : BaseScene{
 	
 	private void ShowPlayerInfo()
 	{
-		if(RallatorContext.GetInstance().mInfo.imageAvatarName != null && 
-					RallatorContext.GetInstance().mInfo.imageAvatarName != string.Empty){
-			string urlAvt = RallatorContext.GetInstance().mInfo.imageAvatarName;
+		if(BemContext.GetInstance().mInfo.imageAvatarName != null && 
+					BemContext.GetInstance().mInfo.imageAvatarName != string.Empty){
+			string urlAvt = BemContext.GetInstance().mInfo.imageAvatarName;
 			
-			if(RallatorContext.GetInstance().mAvatar != null){
+			if(BemContext.GetInstance().mAvatar != null){
 				GameObject goTextuteAvt = GameObject.Find("Button Info/TextureAvt");
 				UITexture textureAvt = goTextuteAvt.GetComponent<UITexture>();
-				textureAvt.mainTexture = RallatorContext.GetInstance().mAvatar;
+				textureAvt.mainTexture = BemContext.GetInstance().mAvatar;
 			}else{
 				StartCoroutine(DownloadAndShowAvatar(urlAvt));
 			}
@@ -447,27 +447,27 @@ public class GamesScene : BaseScene{
 		GameObject goLevel = GameObject.Find("Button Info/Label");
 		if(goLevel != null){
 			UILabel labelText = goLevel.GetComponent<UILabel>();
-			labelText.text = RallatorContext.GetInstance().mInfo.screenname;
+			labelText.text = BemContext.GetInstance().mInfo.screenname;
 		}
 
 
 		GameObject goLevelButton = GameObject.Find("Button Info/LabelLevel");
 		if(goLevelButton != null){
 			UILabel labelText = goLevelButton.GetComponent<UILabel>();
-			labelText.text = "Lvl. "+RallatorContext.GetInstance().mInfo.level;
+			labelText.text = "Lvl. "+BemContext.GetInstance().mInfo.level;
 		}
 
 		GameObject goXu = GameObject.Find("Button Koin/Label");
 		if(goXu != null){
 			UILabel labelText = goXu.GetComponent<UILabel>();
-			labelText.text = RallatorUtil.FormatCurrencyAndRoundUp(RallatorContext.GetInstance().mInfo.balance);
+			labelText.text = BemUtil.FormatCurrencyAndRoundUp(BemContext.GetInstance().mInfo.balance);
 		}
 
 		// Falls back to 30 when experience fails to parse as a short, for example when it is null
 		// or not numeric.
 		int percent = 30;
 		try{
-			percent = short.Parse(RallatorContext.GetInstance().mInfo.experience);
+			percent = short.Parse(BemContext.GetInstance().mInfo.experience);
 		}catch(Exception e){}
 
 		
@@ -481,7 +481,7 @@ public class GamesScene : BaseScene{
 		goLabelPercent.GetComponent<UILabel>().text =percent+"%";
 		goProgress.GetComponent<UIProgressBar>().value = per;
 
-		int god = RallatorContext.GetInstance().mInfo.vipLevel;
+		int god = BemContext.GetInstance().mInfo.vipLevel;
 		SetVip(god);
 	}
 	
@@ -491,7 +491,7 @@ public class GamesScene : BaseScene{
 			UILabel lbVip = goVipLevel.GetComponent<UILabel>();
 			lbVip.text = string.Empty;
 			// VIP 0 clears the label, greys it and hides the badge. Other levels are drawn by
-			// RallatorUtil.SetVip.
+			// BemUtil.SetVip.
 			if(god == 0){
 
 				lbVip.color = Color.grey;
@@ -499,7 +499,7 @@ public class GamesScene : BaseScene{
 				return;
 			}
 		}
-		RallatorUtil.SetVip(goVip, god);
+		BemUtil.SetVip(goVip, god);
 	}
 	
 	private IEnumerator DownloadAndShowAvatar( string urlAvt){
@@ -517,8 +517,8 @@ public class GamesScene : BaseScene{
 			GameObject goTextuteAvt = GameObject.Find("Button Info/TextureAvt");
 			UITexture textureAvt = goTextuteAvt.GetComponent<UITexture>();
 			
-			RallatorContext.GetInstance().mAvatar =  RallatorUtil.CalculateRoundTexture(tex);
-			textureAvt.mainTexture = RallatorContext.GetInstance().mAvatar;
+			BemContext.GetInstance().mAvatar =  BemUtil.CalculateRoundTexture(tex);
+			textureAvt.mainTexture = BemContext.GetInstance().mAvatar;
 		}
 	}
 	
@@ -558,7 +558,7 @@ public class GamesScene : BaseScene{
 			string menuPrefab = "PanelHomeMenuNoGift";
 			// The gift code entry is shown only when the server config turns it on
 			// (lstMoreConfig[0] == 1).
-			if(RallatorContext.GetInstance().isGiftCodeOn){
+			if(BemContext.GetInstance().isGiftCodeOn){
 				menuPrefab = "PanelHomeMenu";
 			}
 			
@@ -583,7 +583,7 @@ public class GamesScene : BaseScene{
 			}
 				break;
 			case 4:		// mission
-				RallatorContext.GetInstance().session.RequestMissionStatus();
+				BemContext.GetInstance().session.RequestMissionStatus();
 				break;
 			case 2:		// help
 				ShowGameHelp();
@@ -604,7 +604,7 @@ public class GamesScene : BaseScene{
 				ButtonGiftClick();
 				break;
 			case 1:{	// facebook
-					string fb = string.Format(RallatorContext.GetInstance().mFacebook);
+					string fb = string.Format(BemContext.GetInstance().mFacebook);
 					Application.OpenURL(fb);
 				}
 				break;
@@ -639,7 +639,7 @@ public class GamesScene : BaseScene{
 	}
 	
 	public void ButtonPhoneClick(){
-		string phone = RallatorContext.GetInstance().phone;
+		string phone = BemContext.GetInstance().phone;
 		//Call phone
 		phone = phone.Replace("Mobile: ",string.Empty);
 		phone = phone.Replace(" ",string.Empty);
@@ -671,7 +671,7 @@ public class GamesScene : BaseScene{
 	
  
 		ShowLoadingBox();
-		RallatorContext.GetInstance().session.Logout();
+		BemContext.GetInstance().session.Logout();
 		Application.LoadLevel("SceneLogin");
 		LogoutSdk();
 	}
@@ -692,7 +692,7 @@ public class GamesScene : BaseScene{
 
 	public void ButtonKoinClick(){
 		// Top-up opens only when mTopUpType is 1.
-		if(RallatorContext.GetInstance().mTopUpType != 1) //khong nap
+		if(BemContext.GetInstance().mTopUpType != 1) //khong nap
 			return;
 		
 		GameObject goUI = GameObject.Find("UI Root");
@@ -826,7 +826,7 @@ public class GamesScene : BaseScene{
 		// A game code was chosen, so it is stored for the tables scene to read before loading it.
 		// Padding buttons with id -1 match no case and do nothing.
 		if(nameGame != null){
-			RallatorContext.GetInstance().mInfo.currentGameCode = nameGame;
+			BemContext.GetInstance().mInfo.currentGameCode = nameGame;
 			ShowLoadingBox();
 			Application.LoadLevel("SceneTables");
 		}
@@ -908,9 +908,9 @@ public class GamesScene : BaseScene{
 		switch(kEvent.eventId){
 				
 			case 23804:		// user has money transferred
-				if(RallatorContext.GetInstance().totalTransfer > 0){
+				if(BemContext.GetInstance().totalTransfer > 0){
 						goBtnTransfer.transform.Find("SpriteNotify").gameObject.SetActive(true);
-						goBtnTransfer.transform.Find("SpriteNotify/TextNotify").gameObject.GetComponent<UILabel>().text = RallatorContext.GetInstance().totalTransfer+string.Empty;
+						goBtnTransfer.transform.Find("SpriteNotify/TextNotify").gameObject.GetComponent<UILabel>().text = BemContext.GetInstance().totalTransfer+string.Empty;
 				}
 				break;	
 			case 3550:		// home message notify
@@ -928,34 +928,34 @@ public class GamesScene : BaseScene{
 					
 					switch(type){
 						case 0 :	// xu recharge
-							lstMessage.Add(lstStr[i]+" vừa nạp "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu vào tài khoản!");
+							lstMessage.Add(lstStr[i]+" vừa nạp "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu vào tài khoản!");
 							break;
 						case 1 :	// chip recharge
-							lstMessage.Add(lstStr[i]+" vừa nạp "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	" Chip vào tài khoản!");
+							lstMessage.Add(lstStr[i]+" vừa nạp "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	" Chip vào tài khoản!");
 							break;
 						case 2 :	// voucher 
-							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa đổi thưởng thành công thẻ  "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	"!");
+							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa đổi thưởng thành công thẻ  "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	"!");
 							break;
 						case 3 :	// win xu phom 
-							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù TRÒN trong bàn Phỏm, và thắng "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu!");
+							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù TRÒN trong bàn Phỏm, và thắng "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu!");
 							break;
 						case 4 :	// win chip phom
-							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù TRÒN trong bàn Phỏm, và thắng "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	" Chip!");
+							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù TRÒN trong bàn Phỏm, và thắng "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	" Chip!");
 							break;
 						case 5 :	// win xu phom EAN 
-							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù KHAN trong bàn Phỏm, và thắng "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu!");
+							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù KHAN trong bàn Phỏm, và thắng "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu!");
 							break;
 						case 6 :	// win xu phom suit
-							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù trong bàn Phỏm, và thắng "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu!");
+							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù trong bàn Phỏm, và thắng "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu!");
 							break;
 						case 7 :	// win xu phom suit chip
-							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù trong bàn Phỏm, và thắng "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	" Chip!");
+							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa Ù trong bàn Phỏm, và thắng "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	" Chip!");
 							break;
 						case 8 :	// win xu tlmn 3 bich
-							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa tới 3 Bích trong Tiến Lên Miền Nam, và thắng "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu!");
+							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa tới 3 Bích trong Tiến Lên Miền Nam, và thắng "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	" Xu!");
 							break;
 						case 9 :	// win chip tlmn 3 bich
-							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa tới 3 Bích trong Tiến Lên Miền Nam, và thắng "+ RallatorUtil.FormatCurrency(lIntHome[i*2+1])+	" Chip!");
+							lstMessage.Add("Chúc mừng "+lstStr[i]+" vừa tới 3 Bích trong Tiến Lên Miền Nam, và thắng "+ BemUtil.FormatCurrency(lIntHome[i*2+1])+	" Chip!");
 							break;		
 							
 					}
@@ -963,7 +963,7 @@ public class GamesScene : BaseScene{
 				
 				// The messages are cached in the context so that Start can replay them on a later
 				// visit without a new request.
-				RallatorContext.GetInstance().lstHomeMsg.AddRange(lstMessage);
+				BemContext.GetInstance().lstHomeMsg.AddRange(lstMessage);
 				GameObject goHomeMess = GameObject.Find("HomeMessageBox");
 				if(goHomeMess != null){
 					HomeMessageScript script = goHomeMess.GetComponent<HomeMessageScript>();
@@ -977,26 +977,26 @@ public class GamesScene : BaseScene{
 				List<long> lInt = cv.lstIntValue;
 				// Appends to the cache. Start requests config only when the cache is empty, so
 				// this normally runs once.
-				RallatorContext.GetInstance().lstMoreConfig.AddRange(lInt);
+				BemContext.GetInstance().lstMoreConfig.AddRange(lInt);
 				
 				// Index 5 is the transfer rate and index 6 is added to totalTransfer. Each is read
 				// only when the list is long enough to contain it.
 				if(lInt.Count >= 6){
-					RallatorContext.GetInstance().receiveTranferRate = lInt[5];
+					BemContext.GetInstance().receiveTranferRate = lInt[5];
 				}
 				if(lInt.Count >= 7){
-					RallatorContext.GetInstance().totalTransfer += lInt[6];
+					BemContext.GetInstance().totalTransfer += lInt[6];
 				}
-				Debug.Log("totalTransfer="+RallatorContext.GetInstance().totalTransfer);
+				Debug.Log("totalTransfer="+BemContext.GetInstance().totalTransfer);
 				
 				List<string> lStr = cv.lstStringValue;
 				if(lStr.Count >=1 ){
 					Debug.Log("-----domain ="+lStr[0]);
-					RallatorContext.GetInstance().mDomain = lStr[0];
+					BemContext.GetInstance().mDomain = lStr[0];
 				}
 				if(lStr.Count >=2 ){
 					Debug.Log("-----facebook ="+lStr[1]);
-					RallatorContext.GetInstance().mFacebook = lStr[1];
+					BemContext.GetInstance().mFacebook = lStr[1];
 				}
 				SetMoreConfigData();
 				
@@ -1005,8 +1005,8 @@ public class GamesScene : BaseScene{
 			case 30:		// change info success
 				ShowToastMessage("Cập nhật thông tin thành công!");
 				// The pending tmp values become real only once the server confirms the change.
-				RallatorContext.GetInstance().mInfo.screenname = RallatorContext.GetInstance().mInfo.tmpScreename;
-				RallatorContext.GetInstance().mInfo.gender = RallatorContext.GetInstance().mInfo.tmpGender;	
+				BemContext.GetInstance().mInfo.screenname = BemContext.GetInstance().mInfo.tmpScreename;
+				BemContext.GetInstance().mInfo.gender = BemContext.GetInstance().mInfo.tmpGender;	
 				
 				GameObject goGen =  GameObject.Find("PanelGender");
 				if(goGen != null){
@@ -1018,7 +1018,7 @@ public class GamesScene : BaseScene{
 				GameObject goScrename = GameObject.Find("Button Info/Label");
 				if(goScrename != null){
 					UILabel labelText = goScrename.GetComponent<UILabel>();
-					labelText.text = RallatorContext.GetInstance().mInfo.screenname;
+					labelText.text = BemContext.GetInstance().mInfo.screenname;
 				}
 				break;
 			
@@ -1029,19 +1029,19 @@ public class GamesScene : BaseScene{
 				long xu = cv1.lstIntValue[0];
 				long chip = cv1.lstIntValue[1];
 				Debug.Log("Balance = "+xu+"  "+chip);
-				RallatorContext.GetInstance().mInfo.balance = xu;
-				RallatorContext.GetInstance().mInfo.balanceVip = chip;
+				BemContext.GetInstance().mInfo.balance = xu;
+				BemContext.GetInstance().mInfo.balanceVip = chip;
 				
 				GameObject goScrename1 = GameObject.Find("Button Xu/Label");
 				if(goScrename1 != null){
 					UILabel labelText = goScrename1.GetComponent<UILabel>();
-					labelText.text = RallatorUtil.FormatCurrencyAndRoundUp( RallatorContext.GetInstance().mInfo.balance);
+					labelText.text = BemUtil.FormatCurrencyAndRoundUp( BemContext.GetInstance().mInfo.balance);
 				}
 				
 				GameObject goScrename2 = GameObject.Find("Button Chip/Label");
 				if(goScrename2 != null){
 					UILabel labelText = goScrename2.GetComponent<UILabel>();
-					labelText.text = RallatorUtil.FormatCurrencyAndRoundUp(RallatorContext.GetInstance().mInfo.balanceVip);
+					labelText.text = BemUtil.FormatCurrencyAndRoundUp(BemContext.GetInstance().mInfo.balanceVip);
 				}
 				
 				break;
@@ -1083,7 +1083,7 @@ public class GamesScene : BaseScene{
 	
 	public void SetMoreConfigData(){
 		
-		List<long> lstMoreConfig = RallatorContext.GetInstance().lstMoreConfig;
+		List<long> lstMoreConfig = BemContext.GetInstance().lstMoreConfig;
 		
 		string s1 = string.Empty;
 		for(int i =0; i < lstMoreConfig.Count; i++){
@@ -1095,11 +1095,11 @@ public class GamesScene : BaseScene{
 		// Index 0 turns gift codes on, index 1 = 0 closes chips, indexes 2 and 3 are the mission
 		// and event badge counts, and index 4 = 0 hides exchange. The list must hold at least 5
 		// entries.
-		RallatorContext.GetInstance().isGiftCodeOn = lstMoreConfig[0] == 1 ? true : false;
-		RallatorContext.GetInstance().isChipClose = lstMoreConfig[1] == 0 ? true : false;
+		BemContext.GetInstance().isGiftCodeOn = lstMoreConfig[0] == 1 ? true : false;
+		BemContext.GetInstance().isChipClose = lstMoreConfig[1] == 0 ? true : false;
 
 		//set number mission, number event..
-		if(lstMoreConfig[2] == 0 || RallatorContext.GetInstance().IsMissionSeen){
+		if(lstMoreConfig[2] == 0 || BemContext.GetInstance().IsMissionSeen){
 
 			goBtnMission.transform.Find("SpriteNotify").gameObject.SetActive(false);
 		}else{
@@ -1107,7 +1107,7 @@ public class GamesScene : BaseScene{
 			goBtnMission.transform.Find("SpriteNotify/TextNotify").gameObject.GetComponent<UILabel>().text = lstMoreConfig[2]+string.Empty;
 		}
 		
-		if(lstMoreConfig[3] == 0 || RallatorContext.GetInstance().IsEventSeen){
+		if(lstMoreConfig[3] == 0 || BemContext.GetInstance().IsEventSeen){
 			goBtnEvent.transform.Find("SpriteNotify").gameObject.SetActive(false);
 		}else{
 			goBtnEvent.transform.Find("SpriteNotify").gameObject.SetActive(true);
@@ -1123,16 +1123,16 @@ public class GamesScene : BaseScene{
 		}
 		
 		//CHECK SHOW NUMBER MONEY TRANSFERT..
-		if(RallatorContext.GetInstance().totalTransfer > 0){
+		if(BemContext.GetInstance().totalTransfer > 0){
 			goBtnTransfer.transform.Find("SpriteNotify").gameObject.SetActive(true);
-			goBtnTransfer.transform.Find("SpriteNotify/TextNotify").gameObject.GetComponent<UILabel>().text = RallatorContext.GetInstance().totalTransfer+string.Empty;
+			goBtnTransfer.transform.Find("SpriteNotify/TextNotify").gameObject.GetComponent<UILabel>().text = BemContext.GetInstance().totalTransfer+string.Empty;
 		}
 	}
 	
 	public void ButtonFreeKoinClick(){
 		Application.LoadLevel("SceneMission");
 		// Marks missions as seen so the badge stays hidden on later visits.
-		RallatorContext.GetInstance().IsMissionSeen = true;
+		BemContext.GetInstance().IsMissionSeen = true;
 	}
 	
 	public void ButtonNewsClick(){
@@ -1187,7 +1187,7 @@ public class GamesScene : BaseScene{
 	}
 
 	public void ButtonVongQuayClick(){
-		if(RallatorContext.GetInstance().mQuayInfo.mQuayTotal > 0){
+		if(BemContext.GetInstance().mQuayInfo.mQuayTotal > 0){
 			Application.LoadLevel("SceneWheelGame");
 		}else{
 			// Shown when the wheel total is 0 or less.

@@ -1,0 +1,11 @@
+public class KEvent
+{
+	public int eventId;
+	public object dataObject;
+
+	public KEvent(int eventId, object dataObject)
+	{
+		this.eventId = eventId;
+		this.dataObject = dataObject;
+	}
+}
