@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The tests share the engine and BemContext, so they run one at a time, each on fresh settings,
+/// a fresh context and (where it starts one) its own server.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected GameTest()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PREFS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs.json"));
+		PlayerPrefs.Reload();
+		foreach (Type t in new[] { typeof(BemContext), typeof(ServerManager) })
+			t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Engine.Printed.Clear();
+		Engine.Errors.Clear();
+	}
+
+	/// Player commands, each followed by half a second of frames.
+	protected static void Run(params string[] commands)
+	{
+		foreach (string command in commands) Player.Run(command);
+	}
+
+	protected static string Screen { get { return Engine.Screen(); } }
+
+	public virtual void Dispose()
+	{
+		Engine.LoadScene("SceneLogin");
+		Assert.Empty(Engine.Errors);
+	}
+}
