@@ -1032,7 +1032,7 @@ public class GamesScene : BaseScene{
 				BemContext.GetInstance().mInfo.balance = xu;
 				BemContext.GetInstance().mInfo.balanceVip = chip;
 				
-				GameObject goScrename1 = GameObject.Find("Button Xu/Label");
+				GameObject goScrename1 = GameObject.Find("Button Koin/Label");
 				if(goScrename1 != null){
 					UILabel labelText = goScrename1.GetComponent<UILabel>();
 					labelText.text = BemUtil.FormatCurrencyAndRoundUp( BemContext.GetInstance().mInfo.balance);

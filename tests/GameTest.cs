@@ -22,6 +22,22 @@ public abstract class GameTest : IDisposable
 		Engine.Errors.Clear();
 	}
 
+	protected GameServer server;
+
+	/// The server stand-in on a free port, on the data shipped beside it; BEM_SERVER points at it.
+	protected GameServer StartServer()
+	{
+		server = new GameServer(Path.Combine(AppContext.BaseDirectory, "data.json"));
+		Environment.SetEnvironmentVariable("BEM_SERVER", "127.0.0.1:" + server.Start(0));
+		return server;
+	}
+
+	/// The login screen, connected, then a normal login.
+	protected static void Login(string username, string password)
+	{
+		Run("load SceneLogin", "wait 1", "type TextFieldUsername " + username, "type TextFieldPassword " + password, "click ButtonLogin", "wait 1");
+	}
+
 	/// Player commands, each followed by half a second of frames.
 	protected static void Run(params string[] commands)
 	{
@@ -33,6 +49,7 @@ public abstract class GameTest : IDisposable
 	public virtual void Dispose()
 	{
 		Engine.LoadScene("SceneLogin");
+		if (server != null) server.Stop();
 		Assert.Empty(Engine.Errors);
 	}
 }

@@ -45,3 +45,127 @@ public class LoginTests : GameTest
 		Assert.True(Engine.QuitRequested);
 	}
 }
+
+public class LoginServerTests : GameTest
+{
+	public LoginServerTests() { StartServer(); }
+
+	[Fact]
+	public void L2_LoginOpensLobbyWithTheAccountAndSavesThePair()
+	{
+		Run("load SceneLogin", "wait 1", "click ButtonLogin");
+		Assert.Contains("Hãy nhập tên tài khoản và mật khẩu", Screen);
+		Run("type TextFieldUsername aa", "type TextFieldPassword dd", "click ButtonLogin");
+		Assert.Contains("Mã ứng dụng: " + BemConstants.CP_CODE, Screen);
+		Run("type TextFieldUsername alice", "type TextFieldPassword nope", "click ButtonLogin");
+		Assert.Contains("Sai tên đăng nhập hoặc mật khẩu", Screen);
+		Assert.Equal("SceneLogin", Application.loadedLevelName);
+		Run("type TextFieldPassword alice123", "click ButtonLogin", "wait 1");
+		Assert.Equal("SceneGames", Application.loadedLevelName);
+		Assert.Contains("Button Koin/Label: \"1.250.000\"", Screen);
+		Assert.Equal(1250000, BemContext.GetInstance().mInfo.balance);
+		Assert.Equal("alice123", CommonPreference.GetInstance().GetPassword());
+		Run("load SceneLogin");
+		Assert.Contains("TextFieldUsername: input \"alice\"", Screen);
+	}
+
+	[Fact]
+	public void L3_QuickLoginGetsThisDevicesGuestAccount()
+	{
+		Run("load SceneLogin", "wait 1", "click ButtonLoginQuick", "wait 1");
+		Assert.Equal("SceneGames", Application.loadedLevelName);
+		string guest = BemContext.GetInstance().mInfo.username;
+		Assert.StartsWith("guest", guest);
+		Assert.Equal(guest, CommonPreference.GetInstance().GetUserIdQuick());
+		Run("load SceneLogin", "click ButtonLoginQuick", "wait 1");
+		Assert.Equal(guest, BemContext.GetInstance().mInfo.username);
+	}
+
+	[Fact]
+	public void L4_SdkButtonCallsThePhoneAndItsAnswerLogsInAfterTheInitConfig()
+	{
+		Run("load SceneLogin", "click ButtonSdk");
+		Assert.Contains("AndroidJavaObject com.game.sdamona.UnityPlayerActivity.login(hi)", Engine.Printed);
+		Run("load SceneLogin", "send UI Root showMessage bob@@@token42", "wait 1");
+		Assert.Equal("SceneGames", Application.loadedLevelName);
+		Assert.Contains("Button Info/Label: \"BobPro\"", Screen);
+	}
+
+	[Fact]
+	public void L5_FacebookLoginOpensLobbyAndSavesIdAndPass()
+	{
+		Run("load SceneLogin", "wait 1", "click ButtonLoginFb", "wait 1");
+		Assert.Equal("SceneGames", Application.loadedLevelName);
+		Assert.Equal(FB.UserId, CommonPreference.GetInstance().GetUserIdFb());
+		Assert.Equal(FB.AccessToken, PlayerPrefs.GetString("pass_fb"));
+	}
+
+	[Fact]
+	public void L6_RecoverPasswordSendsTheSmsOfTheInitConfig()
+	{
+		Run("load SceneLogin", "wait 1", "click ButtonForgetPwd", "click ButtonGoTo");
+		Assert.Contains("Hãy nhập tên đăng nhập", Screen);
+		Run("type TextUsername alice", "click ButtonGoTo");
+		Assert.Contains("SendSms 8085 \"MK alice\"", Engine.Printed);
+		Assert.DoesNotContain("PanelRecoverPwd", Screen);
+	}
+
+	[Fact]
+	public void L7_L8_RegisterAsksForItsSceneAndFacebookErrorOpensItsUrl()
+	{
+		Run("load SceneLogin", "click ButtonRegister");
+		Assert.Equal("SceneRegister", Engine.LevelRequested);
+		Assert.Equal("SceneLogin", Application.loadedLevelName);
+		Run("click ButtonErrorLoginFb");
+		Assert.Contains("OpenURL " + BemConstants.URL_FB_ERROR, Engine.Printed);
+	}
+
+	[Fact]
+	public void L9_NewerVersionOpensUpdateRecommendedGoesOnForcedDoesNot()
+	{
+		server.data.login.version.versionRcmUpdate = "1.4.0";
+		Login("alice", "alice123");
+		Assert.Contains("LabelMessage: \"Đã có phiên bản mới\"", Screen);
+		Run("click ButtonClose", "wait 1");
+		Assert.Equal("SceneGames", Application.loadedLevelName);
+		server.data.login.version.versionForceUpdate = "1.4.0";
+		Login("alice", "alice123");
+		Assert.Contains("LabelMessage: \"Bạn cần cập nhật phiên bản mới\"", Screen);
+		Run("click ButtonUpdate", "click ButtonClose", "wait 1");
+		Assert.Contains("OpenURL http://example.com/download", Engine.Printed);
+		Assert.Equal("SceneLogin", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void L10_PositiveWheelTotalAsksForTheWheel()
+	{
+		server.data.wheel.lstCommonVector[4].lstIntValue[0] = 3;
+		Login("alice", "alice123");
+		Assert.Equal("SceneWheelGame", Engine.LevelRequested);
+		Assert.Equal(3, BemContext.GetInstance().mQuayInfo.mQuayTotal);
+	}
+
+	[Fact]
+	public void L13_NoticesAtLoginAreKeptAndShownByTheLobbysNewsPopup()
+	{
+		Login("alice", "alice123");
+		Assert.Equal(2, BemContext.GetInstance().lstServerMsg.Count);
+		Assert.Contains("LabelDlgTitle: \"Thông báo\"", Screen);
+		Assert.Contains("LabelTitle#2: \"Bảo trì\"", Screen);
+		Assert.Contains("LabelMsgContent: \"Chào mừng bạn đến với game bài!\"", Screen);
+	}
+
+	[Fact]
+	public void L14_RejoinedTableGoesThroughDoJoinTable()
+	{
+		Run("load SceneLogin");
+		BemContext.GetInstance().mInfo.mLastLoginType = BemConstants.LOCAL_LOGIN_TYPE_QUICK;
+		PlayerPrefs.SetString("userid_quick", "guest9");
+		bem.proto.JoinTableResponse join = new bem.proto.JoinTableResponse { turn = "phom" };
+		Engine.Find("UI Root").GetComponent<LoginScene>().OnDispatch(new KEvent(BemMsgCodes.JOIN_TABLE, join));
+		Assert.Same(join, TablesScene.mJoinTableResponse);
+		Assert.Equal("phom", BemContext.GetInstance().mInfo.currentGameCode);
+		Assert.Equal("guest9", BemContext.GetInstance().mInfo.username);
+		Assert.Equal("SceneBoard", Engine.LevelRequested);
+	}
+}

@@ -205,11 +205,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void LogError(object message)
-		{
-			Engine.errors.Add(message + string.Empty);
-			Console.Error.WriteLine("ERROR: " + message);
-		}
+		public static void LogError(object message) { Console.Error.WriteLine("ERROR: " + message); }
 	}
 
 	public static class Application
@@ -384,6 +380,7 @@ namespace UnityEngine
 		public static bool QuitRequested { get { return quit; } }
 		/// The last level the scripts asked for, whether or not it is in the build.
 		public static string LevelRequested { get { return levelRequested; } }
+		/// Exceptions the scripts threw (the engine logs them and goes on, as Unity does).
 		public static List<string> Errors { get { return errors; } }
 
 		internal static void Print(string line)
@@ -484,6 +481,7 @@ namespace UnityEngine
 		internal static void LogException(Exception e)
 		{
 			if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
+			errors.Add(e.GetType().Name + ": " + e.Message);
 			Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
@@ -542,7 +540,13 @@ namespace UnityEngine
 		}
 
 		/// The newest active object on that path (popups open on top of what came before).
-		public static GameObject FindOrNull(string path) { return FindAll(path).LastOrDefault(); }
+		/// "PATH#K" is the K-th of the objects on that path, as the screen numbers them.
+		public static GameObject FindOrNull(string path)
+		{
+			int hash = path.LastIndexOf('#');
+			if (hash < 0) return FindAll(path).LastOrDefault();
+			return FindAll(path.Substring(0, hash)).Skip(int.Parse(path.Substring(hash + 1)) - 1).FirstOrDefault();
+		}
 
 		public static GameObject Find(string path)
 		{
@@ -592,6 +596,7 @@ namespace UnityEngine
 		public static string Screen()
 		{
 			StringBuilder sb = new StringBuilder("[" + Application.loadedLevelName + "]\n");
+			List<KeyValuePair<string, string>> lines = new List<KeyValuePair<string, string>>();
 			foreach (GameObject go in roots.ToList().SelectMany(AllActive))
 			{
 				List<string> parts = new List<string>();
@@ -608,7 +613,14 @@ namespace UnityEngine
 				if (parts.Count == 0) continue;
 				string path = go.name;
 				for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.gameObject.name + "/" + path;
-				sb.Append(path).Append(": ").Append(string.Join(" ", parts)).Append('\n');
+				lines.Add(new KeyValuePair<string, string>(path, string.Join(" ", parts)));
+			}
+			Dictionary<string, int> seen = new Dictionary<string, int>();
+			foreach (KeyValuePair<string, string> line in lines)
+			{
+				seen[line.Key] = seen.GetValueOrDefault(line.Key) + 1;
+				string number = lines.Count(l => l.Key == line.Key) > 1 ? "#" + seen[line.Key] : string.Empty;
+				sb.Append(line.Key).Append(number).Append(": ").Append(line.Value).Append('\n');
 			}
 			return sb.ToString();
 		}
