@@ -442,8 +442,7 @@ public class TopLevelScene : BaseScene
             AddGameButton("game_tlmn", "game_tlmn", x, y, "tienlenmn");
             x += 92;
         }
-        // The bau cua button depends on the "tienlenmn" flag rather than its own code.
-        if (!BemUtil.DisableGame("tienlenmn"))
+        if (!BemUtil.DisableGame("baucua"))
         {
             AddGameButton("game_baucua", "game_baucua", x, y, "baucua");
             x += 92;

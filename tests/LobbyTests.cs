@@ -148,8 +148,8 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void G11_TopButtonOpensTheLeaderboard()
 	{
-		Run("click ButtonTop");
-		Assert.Equal("SceneTopLevel", Engine.LevelRequested);
+		Run("click ButtonTop", "wait 0.5");
+		Assert.Equal("SceneTopLevel", Application.loadedLevelName);
 	}
 
 	[Fact]

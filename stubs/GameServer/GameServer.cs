@@ -164,7 +164,11 @@ public class GameServer
 			IEnumerable<Account> top = text == "rich" ? data.accounts.OrderByDescending(a => a.user.balance)
 				: text == "vip" ? data.accounts.Where(a => a.user.god > 0).OrderByDescending(a => a.user.god)
 				: data.accounts.Where(a => a.games.ContainsKey(text)).OrderByDescending(a => a.games[text]);
-			BemSession.WriteFrame(stream, code, TopUsers(text, top, null));
+			GameTopUser board = TopUsers(text, top, null);
+			if (text != "rich" && text != "vip") {
+				board.lstUser.ForEach(u => u.level = data.accounts.First(a => a.user.username == u.username).games[text]);
+			}
+			BemSession.WriteFrame(stream, code, board);
 			break;
 		case BemMsgCodes.GET_TOP_EVENT:
 			string eventId = request.lstIntValue[0] + string.Empty;
