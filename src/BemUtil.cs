@@ -715,7 +715,7 @@ public class BemUtil
 		}
 		
 		char[] arrCheck = username.ToCharArray();
-		char[] arrNumber = "012345678".ToCharArray();
+		char[] arrNumber = "0123456789".ToCharArray();
 		char a = arrCheck[2];
 		for(int i = 0; i < arrNumber.Length; i++)
 		{

@@ -44,6 +44,7 @@ public class PanelTop : PopupBase {
 		  // across appended pages.
 		  aCellTopLevel.SetUserGameInfo(protoUser,count );
 		  aCellTopLevel.SetPosition(new Vector2(x,y));
+		  go.GetComponent<ButtonBaseScript>().callback = new ButtonBaseCallback(TableCellPlayerLevelClick);
 		  y -= H_CELL;
 		  mLstGoUserLevel.Add(go);
 	  }

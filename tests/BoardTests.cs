@@ -108,13 +108,12 @@ public class BoardTests : GameTest
 	public void T5_TablePlayerKickOnlyForTheHost()
 	{
 		BasePlayer player = new BasePlayer { username = "bob", balance = 5000, balanceChip = 70, vipLevel = 0, gender = 2 };
-		GameObject root = Engine.Find("UI Root");
-		NGUITools.AddChild(root, (GameObject)Resources.Load("PanelPlayerInfo")).GetComponent<PanelPlayerInfo>().SetPlayerInfo(player, false);
+		Open<PanelPlayerInfo>("PanelPlayerInfo").SetPlayerInfo(player, false);
 		Assert.DoesNotContain("ButtonKick", Screen);
 		Assert.Contains("Box/LabelName: \"bob\"", Screen);
 		Assert.DoesNotContain("Box/GroupVip", Screen);
 		Run("click ButtonClose");
-		NGUITools.AddChild(root, (GameObject)Resources.Load("PanelPlayerInfo")).GetComponent<PanelPlayerInfo>().SetPlayerInfo(player, true);
+		Open<PanelPlayerInfo>("PanelPlayerInfo").SetPlayerInfo(player, true);
 		Run("click ButtonKick");
 		Assert.Contains("Đã mời bob ra khỏi bàn", Screen);
 	}

@@ -38,6 +38,12 @@ public abstract class GameTest : IDisposable
 		Run("load SceneLogin", "wait 1", "type TextFieldUsername " + username, "type TextFieldPassword " + password, "click ButtonLogin", "wait 1");
 	}
 
+	/// A prefab opened under UI Root, as the rest of the game opens its dialogs.
+	protected static T Open<T>(string prefab) where T : class
+	{
+		return NGUITools.AddChild(Engine.Find("UI Root"), (GameObject)Resources.Load(prefab)).GetComponent<T>();
+	}
+
 	/// Player commands, each followed by half a second of frames.
 	protected static void Run(params string[] commands)
 	{
