@@ -35,10 +35,6 @@ namespace UnityEngine
 		{
 			if (obj != null) Engine.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + seconds));
 		}
-		public static Object Instantiate(Object original)
-		{
-			return Layout.Instantiate((GameObject)original, null);
-		}
 	}
 
 	public class Component : Object
@@ -77,7 +73,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -136,8 +131,6 @@ namespace UnityEngine
 				if (value != null) value.children.Add(this);
 			}
 		}
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		/// Relative path, inactive objects included.
 		public Transform Find(string path)
@@ -262,16 +255,12 @@ namespace UnityEngine
 	public class WWW
 	{
 		private Task<byte[]> task;
-		public string url { get; private set; }
 		public WWW(string url)
 		{
-			this.url = url;
 			task = url.StartsWith("file://") ? Task.Run(() => File.ReadAllBytes(new Uri(url).LocalPath)) : new HttpClient().GetByteArrayAsync(url);
 		}
 		public bool isDone { get { return task.IsCompleted; } }
-		public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : null; } }
 		public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 	}
 
 	public class Texture : Object
@@ -280,7 +269,7 @@ namespace UnityEngine
 		public int height { get; protected set; }
 	}
 
-	public enum TextureFormat { ARGB32, RGBA32 }
+	public enum TextureFormat { ARGB32 }
 
 	/// Keeps real pixels, row 0 at the bottom as Unity does.
 	public class Texture2D : Texture

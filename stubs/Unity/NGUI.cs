@@ -42,7 +42,6 @@ public class UIWidget : MonoBehaviour
 {
 	public int depth;
 	public Color color = Color.white;
-	public float alpha = 1;
 }
 
 public class UILabel : UIWidget

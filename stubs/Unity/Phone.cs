@@ -30,6 +30,4 @@ public static class FB
 		Engine.Print("FB.Login " + scope + " -> " + UserId);
 		callback(new FBResult { Text = UserId });
 	}
-
-	public static void Logout() { Engine.Print("FB.Logout"); }
 }
