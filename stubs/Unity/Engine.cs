@@ -381,20 +381,24 @@ namespace UnityEngine
 		/// Starts afresh on a scene: every object of the old one is gone.
 		public static void LoadScene(string name)
 		{
+			quit = false;
+			Load(name);
+		}
+
+		/// A level with no layout logs an error and the scene stays, as Unity does.
+		private static void Load(string name)
+		{
+			if (!Layout.Exists(name))
+			{
+				Debug.LogError("Level '" + name + "' is not in the build");
+				return;
+			}
 			foreach (GameObject go in roots.ToList()) DestroyNow(go);
 			roots.Clear();
 			coroutines.Clear();
 			destroyQueue.Clear();
-			quit = false;
-			if (Layout.Exists(name))
-			{
-				Application.loadedLevelName = name;
-				roots.Add(Layout.Instantiate(Layout.Template(name), null, false));
-			}
-			else
-			{
-				Debug.LogError("Level '" + name + "' is not in the build");
-			}
+			Application.loadedLevelName = name;
+			roots.Add(Layout.Instantiate(Layout.Template(name), null, false));
 		}
 
 		public static void Frame()
@@ -430,13 +434,7 @@ namespace UnityEngine
 			{
 				string level = pendingLevel;
 				pendingLevel = null;
-				if (Layout.Exists(level))
-				{
-					bool q = quit;
-					LoadScene(level);
-					quit = q;
-				}
-				else Debug.LogError("Level '" + level + "' is not in the build");
+				Load(level);
 			}
 		}
 
