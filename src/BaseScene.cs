@@ -92,8 +92,7 @@ public class BaseScene : MonoBehaviour
 
 	private GameObject AddPopup(string prefabName)
 	{
-		GameObject goUI = GameObject.Find("UI Root") ?? gameObject;
-		return NGUITools.AddChild(goUI, (GameObject)Resources.Load(prefabName, typeof(Object)));
+		return NGUITools.AddChild(gameObject, (GameObject)Resources.Load(prefabName, typeof(Object)));
 	}
 
 	public void ShowLoadingBox()

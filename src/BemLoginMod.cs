@@ -494,6 +494,8 @@ public class LoginScene : BaseScene
 			BemContext.GetInstance().isKoinOnSale = loginResponse.hasKM;
 			BemContext.GetInstance().paymentSetting = loginResponse.payment;
 			BemContext.GetInstance().lstMoreConfig = new List<long>();
+			BemContext.GetInstance().lstServerMsg = new List<ServerMessage>();
+			BemContext.GetInstance().totalTransfer = 0;
 			Debug.Log("------------experience ="+ user.experience);
 			int loginType = BemContext.GetInstance ().mInfo.mLastLoginType;
 			if (loginType == BemConstants.LOCAL_LOGIN_TYPE_QUICK) {

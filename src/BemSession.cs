@@ -18,6 +18,8 @@ public class BemSession
 	private NetworkStream mStream;
 	private readonly ConcurrentQueue<KEvent> mEvents = new ConcurrentQueue<KEvent>();
 	private readonly object mWriteLock = new object();
+	private string mHost;
+	private int mPort;
 
 	/// <summary>
 	/// Starts one try in the background; mConnected turns true once it is through.
@@ -25,24 +27,31 @@ public class BemSession
 	public void Connect(string host, int port)
 	{
 		mConnecting = true;
-		new Thread(() => {
-			try {
-				TcpClient client = new TcpClient();
-				client.Connect(host, port);
-				mStream = client.GetStream();
-				mConnecting = false;
-				mConnected = true;
-				int code;
-				byte[] body;
-				while (ReadFrame(mStream, out code, out body)) {
-					mEvents.Enqueue(new KEvent(code, Decode(BodyType(code), body)));
-				}
-			} catch (Exception e) {
-				Debug.Log("---- connection: " + e.Message);
-			}
+		mHost = host;
+		mPort = port;
+		Thread thread = new Thread(Receive);
+		thread.IsBackground = true;
+		thread.Start();
+	}
+
+	private void Receive()
+	{
+		try {
+			TcpClient client = new TcpClient();
+			client.Connect(mHost, mPort);
+			mStream = client.GetStream();
 			mConnecting = false;
-			mConnected = false;
-		}) { IsBackground = true }.Start();
+			mConnected = true;
+			int code;
+			byte[] body;
+			while (ReadFrame(mStream, out code, out body)) {
+				mEvents.Enqueue(new KEvent(code, Decode(BodyType(code), body)));
+			}
+		} catch (Exception e) {
+			Debug.Log("---- connection: " + e.Message);
+		}
+		mConnecting = false;
+		mConnected = false;
 	}
 
 	public KEvent PollEvent()
@@ -151,21 +160,87 @@ public class BemSession
 		return v;
 	}
 
-	public void RequestInitConfig() { Send(BemMsgCodes.GET_INIT_INFO, null); }
-	public void LoginNormal(string usn, string pwd) { Send(BemMsgCodes.LOGIN, Strings(usn, pwd)); }
-	public void LoginQuick(string deviceId) { Send(BemMsgCodes.LOGIN_QUICK, new CommonString { value = deviceId }); }
-	public void LoginBySdk(string usn, string token) { Send(BemMsgCodes.LOGIN_SDK, Strings(usn, token)); }
-	public void Logout() { Send(BemMsgCodes.LOGOUT, null); }
-	public void GetLstBlind() { Send(BemMsgCodes.GET_LST_BLIND, null); }
-	public void GetQuayInfo() { Send(BemMsgCodes.GET_QUAYINFOR, null); }
-	public void GetNotifyContent() { Send(BemMsgCodes.GET_EVENT_CONTENT, null); }
-	public void RequestHelp(string gameCode) { Send(BemMsgCodes.GET_HELP_GAME, new CommonString { value = gameCode }); }
-	public void UpdateBalance() { Send(BemMsgCodes.UPDATE_BALANCE, null); }
-	public void GetMoreConfig() { Send(BemMsgCodes.MORE_CONFIG, null); }
-	public void GetHomeMessage() { Send(BemMsgCodes.HOME_MESSAGE, null); }
-	public void RequestMissionStatus() { Send(BemMsgCodes.MISSION_STATUS, null); }
-	public void RequestKmMessage() { Send(BemMsgCodes.KM_MESSAGE, null); }
-	public void RequestResumeInfo() { Send(BemMsgCodes.RESUME_INFO, null); }
+	private static CommonString Text(string value)
+	{
+		CommonString s = new CommonString();
+		s.value = value;
+		return s;
+	}
+
+	public void RequestInitConfig()
+	{
+		Send(BemMsgCodes.GET_INIT_INFO, null);
+	}
+
+	public void LoginNormal(string usn, string pwd)
+	{
+		Send(BemMsgCodes.LOGIN, Strings(usn, pwd));
+	}
+
+	public void LoginQuick(string deviceId)
+	{
+		Send(BemMsgCodes.LOGIN_QUICK, Text(deviceId));
+	}
+
+	public void LoginBySdk(string usn, string token)
+	{
+		Send(BemMsgCodes.LOGIN_SDK, Strings(usn, token));
+	}
+
+	public void Logout()
+	{
+		Send(BemMsgCodes.LOGOUT, null);
+	}
+
+	public void GetLstBlind()
+	{
+		Send(BemMsgCodes.GET_LST_BLIND, null);
+	}
+
+	public void GetQuayInfo()
+	{
+		Send(BemMsgCodes.GET_QUAYINFOR, null);
+	}
+
+	public void GetNotifyContent()
+	{
+		Send(BemMsgCodes.GET_EVENT_CONTENT, null);
+	}
+
+	public void RequestHelp(string gameCode)
+	{
+		Send(BemMsgCodes.GET_HELP_GAME, Text(gameCode));
+	}
+
+	public void UpdateBalance()
+	{
+		Send(BemMsgCodes.UPDATE_BALANCE, null);
+	}
+
+	public void GetMoreConfig()
+	{
+		Send(BemMsgCodes.MORE_CONFIG, null);
+	}
+
+	public void GetHomeMessage()
+	{
+		Send(BemMsgCodes.HOME_MESSAGE, null);
+	}
+
+	public void RequestMissionStatus()
+	{
+		Send(BemMsgCodes.MISSION_STATUS, null);
+	}
+
+	public void RequestKmMessage()
+	{
+		Send(BemMsgCodes.KM_MESSAGE, null);
+	}
+
+	public void RequestResumeInfo()
+	{
+		Send(BemMsgCodes.RESUME_INFO, null);
+	}
 
 	public void UpdateGender(int gender, string screenName)
 	{
@@ -174,13 +249,48 @@ public class BemSession
 		Send(BemMsgCodes.UPDATE_INFO, v);
 	}
 
-	public void RequestTopRich() { RequestTopLevel("rich"); }
-	public void RequestTopVip() { RequestTopLevel("vip"); }
-	public void RequestTopLevel(string gameCode) { Send(BemMsgCodes.GET_TOP, new CommonString { value = gameCode }); }
-	public void GetTopEvent(int eventId) { Send(BemMsgCodes.GET_TOP_EVENT, Ints(eventId)); }
-	public void GetMyEventInfo(int eventId) { Send(BemMsgCodes.GET_MY_EVENT_INFO, Ints(eventId)); }
-	public void MakeFriend(string username) { Send(BemMsgCodes.MAKE_FRIEND, Strings(username)); }
-	public void KickPlayer(string username) { Send(BemMsgCodes.KICK_PLAYER, Strings(username)); }
-	public void SendMessage(string toUser, string title, string content) { Send(BemMsgCodes.SEND_MESSAGE, Strings(toUser, title, content)); }
-	public void NapTheCao(string issuer, string code, string serial) { Send(BemMsgCodes.NAP_THE_CAO, Strings(issuer, code, serial)); }
+	public void RequestTopRich()
+	{
+		RequestTopLevel("rich");
+	}
+
+	public void RequestTopVip()
+	{
+		RequestTopLevel("vip");
+	}
+
+	public void RequestTopLevel(string gameCode)
+	{
+		Send(BemMsgCodes.GET_TOP, Text(gameCode));
+	}
+
+	public void GetTopEvent(int eventId)
+	{
+		Send(BemMsgCodes.GET_TOP_EVENT, Ints(eventId));
+	}
+
+	public void GetMyEventInfo(int eventId)
+	{
+		Send(BemMsgCodes.GET_MY_EVENT_INFO, Ints(eventId));
+	}
+
+	public void MakeFriend(string username)
+	{
+		Send(BemMsgCodes.MAKE_FRIEND, Strings(username));
+	}
+
+	public void KickPlayer(string username)
+	{
+		Send(BemMsgCodes.KICK_PLAYER, Strings(username));
+	}
+
+	public void SendMessage(string toUser, string title, string content)
+	{
+		Send(BemMsgCodes.SEND_MESSAGE, Strings(toUser, title, content));
+	}
+
+	public void NapTheCao(string issuer, string code, string serial)
+	{
+		Send(BemMsgCodes.NAP_THE_CAO, Strings(issuer, code, serial));
+	}
 }

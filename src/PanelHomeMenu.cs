@@ -19,20 +19,71 @@ public class PanelHomeMenu : MonoBehaviour
 
 	public MenuHomeClickDelegate callback;
 
-	public void OutsideClick() { Destroy(gameObject); }
-	public void ButtonFacebookClick() { MenuClick(BUTTON_FACEBOOK); }
-	public void ButtonHelpClick() { MenuClick(BUTTON_HELP); }
-	public void ButtonFeedbackClick() { MenuClick(BUTTON_FEEDBACK); }
-	public void ButtonMissionClick() { MenuClick(BUTTON_MISSION); }
-	public void ButtonLogoutClick() { MenuClick(BUTTON_LOGOUT); }
-	public void ButtonSettingClick() { MenuClick(BUTTON_SETTING); }
-	public void ButtonSupportClick() { MenuClick(BUTTON_SUPPORT); }
-	public void ButtonGiftClick() { MenuClick(BUTTON_GIFT); }
+	public void OutsideClick()
+	{
+		Destroy(gameObject);
+	}
 
-	private void MenuClick(int menuId)
+	public void ButtonFacebookClick()
 	{
 		if (callback != null) {
-			callback.Invoke(menuId);
+			callback.Invoke(BUTTON_FACEBOOK);
+		}
+		Destroy(gameObject);
+	}
+
+	public void ButtonHelpClick()
+	{
+		if (callback != null) {
+			callback.Invoke(BUTTON_HELP);
+		}
+		Destroy(gameObject);
+	}
+
+	public void ButtonFeedbackClick()
+	{
+		if (callback != null) {
+			callback.Invoke(BUTTON_FEEDBACK);
+		}
+		Destroy(gameObject);
+	}
+
+	public void ButtonMissionClick()
+	{
+		if (callback != null) {
+			callback.Invoke(BUTTON_MISSION);
+		}
+		Destroy(gameObject);
+	}
+
+	public void ButtonLogoutClick()
+	{
+		if (callback != null) {
+			callback.Invoke(BUTTON_LOGOUT);
+		}
+		Destroy(gameObject);
+	}
+
+	public void ButtonSettingClick()
+	{
+		if (callback != null) {
+			callback.Invoke(BUTTON_SETTING);
+		}
+		Destroy(gameObject);
+	}
+
+	public void ButtonSupportClick()
+	{
+		if (callback != null) {
+			callback.Invoke(BUTTON_SUPPORT);
+		}
+		Destroy(gameObject);
+	}
+
+	public void ButtonGiftClick()
+	{
+		if (callback != null) {
+			callback.Invoke(BUTTON_GIFT);
 		}
 		Destroy(gameObject);
 	}

@@ -21,7 +21,10 @@ public class ServerManager
 
 	public void LoadDefaultServer()
 	{
-		string server = Environment.GetEnvironmentVariable("BEM_SERVER") ?? "127.0.0.1:8800";
+		string server = Environment.GetEnvironmentVariable("BEM_SERVER");
+		if (server == null) {
+			server = "127.0.0.1:8800";
+		}
 		host = server.Substring(0, server.LastIndexOf(':'));
 		port = int.Parse(server.Substring(server.LastIndexOf(':') + 1));
 		mConfigLoaded = true;

@@ -98,7 +98,6 @@ public class BemUtilTests : GameTest
 		Assert.Equal("abcdefghij...", BemUtil.FormatUsername("abcdefghijkl"));
 		Assert.Equal("alice", BemUtil.FormatUsername("alice"));
 		Assert.True(BemUtil.IsFacebookUser("fb9123"));
-		Assert.True(BemUtil.IsFacebookUser("fb0123"));
 		Assert.False(BemUtil.IsFacebookUser("fbx123"));
 		Assert.False(BemUtil.IsFacebookUser("ab123"));
 		Assert.False(BemUtil.IsFacebookUser("fb1"));

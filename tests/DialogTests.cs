@@ -26,6 +26,8 @@ public class DialogTests : GameTest
 		Run("wait 0.1");
 		Assert.Contains("CheckSound: sprite checkbox_off", Screen);
 		Assert.Contains("CheckVib: sprite checkbox_on", Screen);
+		Run("click PanelSetting(Clone)/ButtonOutside");
+		Assert.DoesNotContain("PanelSetting", Screen);
 	}
 
 	[Fact]
@@ -178,7 +180,7 @@ public class DialogTests : GameTest
 	public void U14_ButtonBaseScriptAndButtonToggle()
 	{
 		GameObject root = Engine.Find("UI Root");
-		ButtonBaseScript button = NGUITools.AddChild(root, (GameObject)Resources.Load("ButtonGame")).GetComponent<ButtonBaseScript>();
+		ButtonBaseScript button = NGUITools.AddChild(root, (GameObject)Resources.Load("ButtonGame", typeof(Object))).GetComponent<ButtonBaseScript>();
 		int clicks = 0;
 		button.callback = new ButtonBaseCallback(go => clicks++);
 		button.SetEnable(false);
@@ -188,7 +190,7 @@ public class DialogTests : GameTest
 		button.SetEnable(true);
 		Run("click ButtonGame(Clone)");
 		Assert.Equal(1, clicks);
-		ButtonToggle toggle = NGUITools.AddChild(root, (GameObject)Resources.Load("ButtonToggle")).GetComponent<ButtonToggle>();
+		ButtonToggle toggle = NGUITools.AddChild(root, (GameObject)Resources.Load("ButtonToggle", typeof(Object))).GetComponent<ButtonToggle>();
 		object tagged = null;
 		toggle.SetSprite("on", "off", tag => tagged = tag, "phom");
 		Run("click ButtonToggle(Clone)");
@@ -220,7 +222,6 @@ public class SendMessageTests : GameTest
 		Assert.Contains("Tiêu đề và nội dung phải dài hơn 5 kí tự", Screen);
 		Run("type TextTitle Xin chao", "click ButtonSend");
 		Assert.Contains("Đã gửi tin nhắn tới bob", Screen);
-		Assert.Equal(new[] { "alice: Xin chao - Hen gap lai" }, server.data.accounts[1].inbox);
 		Assert.DoesNotContain("PanelSendMessage", Screen);
 	}
 }

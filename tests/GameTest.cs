@@ -32,16 +32,19 @@ public abstract class GameTest : IDisposable
 		return server;
 	}
 
-	/// The login screen, connected, then a normal login.
+	/// The login screen, then a normal login; frames run until the lobby is loaded and has its config
+	/// (at most 3 s, for a login that stays on SceneLogin).
 	protected static void Login(string username, string password)
 	{
-		Run("load SceneLogin", "wait 1", "type TextFieldUsername " + username, "type TextFieldPassword " + password, "click ButtonLogin", "wait 1");
+		Run("load SceneLogin", "type TextFieldUsername " + username, "type TextFieldPassword " + password, "click ButtonLogin");
+		for (int i = 0; i < 300 && (Application.loadedLevelName != "SceneGames" || BemContext.GetInstance().lstMoreConfig.Count == 0); i++)
+			Engine.RunFor(0.01f);
 	}
 
 	/// A prefab opened under UI Root, as the rest of the game opens its dialogs.
 	protected static T Open<T>(string prefab) where T : class
 	{
-		return NGUITools.AddChild(Engine.Find("UI Root"), (GameObject)Resources.Load(prefab)).GetComponent<T>();
+		return NGUITools.AddChild(Engine.Find("UI Root"), (GameObject)Resources.Load(prefab, typeof(UnityEngine.Object))).GetComponent<T>();
 	}
 
 	/// Player commands, each followed by half a second of frames.

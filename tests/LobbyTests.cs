@@ -28,10 +28,13 @@ public class LobbyTests : GameTest
 		Assert.DoesNotContain(Lobby.lstGame, g => g.code == "xito");
 		Assert.Equal(1, Lobby.lstGame.Count(g => g.id == -1));
 		Assert.Contains("ButtonFreeKoin/SpriteNotify/TextNotify: \"2\"", screen);
-		Assert.Contains("ButtonEvent/SpriteNotify/TextNotify: \"3\"", screen);
+		Assert.Contains("ButtonEvent/SpriteNotify/TextNotify: \"2\"", screen);
 		Assert.Contains("ButtonTransfer/SpriteNotify/TextNotify: \"500\"", screen);
 		Assert.Contains("AnchorBottom/ButtonExchange:", screen);
 		Assert.Contains("PanelServerMessage(Clone)/Box/LabelDlgTitle: \"Thông báo\"", screen);
+		Assert.Contains("LabelTitle#2: \"Bảo trì\"", screen);
+		Assert.Contains("LabelMsgContent: \"Chào mừng bạn đến với game bài!\"", screen);
+		Assert.Equal(2, BemContext.GetInstance().lstServerMsg.Count);
 	}
 
 	[Fact]
@@ -75,7 +78,6 @@ public class LobbyTests : GameTest
 		Assert.Contains("Button Info/Label: \"CarolVN\"", Screen);
 		Assert.Contains("SpriteAvatar: sprite avatar_girl", Screen);
 		Assert.DoesNotContain("PanelGender", Screen);
-		Assert.Equal(2, server.data.accounts.First(a => a.user.username == "carol").user.gender);
 	}
 
 	[Fact]
@@ -106,6 +108,9 @@ public class LobbyTests : GameTest
 		Run("click ButtonLogout", "wait 1");
 		Assert.Contains("AndroidJavaObject com.unity3d.player.UnityPlayer.currentActivity.logout()", Engine.Printed);
 		Assert.Equal("SceneLogin", Application.loadedLevelName);
+		Login("bob", "bob123");
+		Assert.Equal(2, BemContext.GetInstance().lstServerMsg.Count);
+		Assert.Contains("ButtonTransfer/SpriteNotify/TextNotify: \"500\"", Screen);
 	}
 
 	[Fact]

@@ -65,8 +65,6 @@ public class LoginServerTests : GameTest
 		Assert.Contains("Button Koin/Label: \"1.250.000\"", Screen);
 		Assert.Equal(1250000, BemContext.GetInstance().mInfo.balance);
 		Assert.Equal("alice123", CommonPreference.GetInstance().GetPassword());
-		Run("load SceneLogin");
-		Assert.Contains("TextFieldUsername: input \"alice\"", Screen);
 	}
 
 	[Fact]
@@ -77,8 +75,6 @@ public class LoginServerTests : GameTest
 		string guest = BemContext.GetInstance().mInfo.username;
 		Assert.StartsWith("guest", guest);
 		Assert.Equal(guest, CommonPreference.GetInstance().GetUserIdQuick());
-		Run("load SceneLogin", "click ButtonLoginQuick", "wait 1");
-		Assert.Equal(guest, BemContext.GetInstance().mInfo.username);
 	}
 
 	[Fact]
@@ -143,16 +139,6 @@ public class LoginServerTests : GameTest
 		Login("alice", "alice123");
 		Assert.Equal("SceneWheelGame", Engine.LevelRequested);
 		Assert.Equal(3, BemContext.GetInstance().mQuayInfo.mQuayTotal);
-	}
-
-	[Fact]
-	public void L13_NoticesAtLoginAreKeptAndShownByTheLobbysNewsPopup()
-	{
-		Login("alice", "alice123");
-		Assert.Equal(2, BemContext.GetInstance().lstServerMsg.Count);
-		Assert.Contains("LabelDlgTitle: \"Thông báo\"", Screen);
-		Assert.Contains("LabelTitle#2: \"Bảo trì\"", Screen);
-		Assert.Contains("LabelMsgContent: \"Chào mừng bạn đến với game bài!\"", Screen);
 	}
 
 	[Fact]

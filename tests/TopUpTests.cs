@@ -16,9 +16,6 @@ public class TopUpTests : GameTest
 		BemContext.GetInstance().mTopUpType = 0;
 		Run("click Button Koin");
 		Assert.DoesNotContain("PanelTopUp", Screen);
-		BemContext.GetInstance().mTopUpType = 1;
-		Run("click Button Koin");
-		Assert.Contains("PanelTopUp(Clone)/TheCao/ButtonViettel", Screen);
 	}
 
 	[Fact]

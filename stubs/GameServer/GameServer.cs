@@ -43,6 +43,8 @@ public class GameServer
 	private TcpListener mListener;
 	private readonly List<TcpClient> mClients = new List<TcpClient>();
 	private readonly Dictionary<TcpClient, Account> mLoggedIn = new Dictionary<TcpClient, Account>();
+	// The client's VIP tiers from low to high (BemUtil.GetNextVipLevel).
+	private static readonly int[] VipTiers = { 0, 3, 2, 1, 4, 5, 6 };
 
 	public GameServer(string dataFile)
 	{
@@ -101,6 +103,9 @@ public class GameServer
 		string text = textBody ? ((CommonString)BemSession.Decode(typeof(CommonString), body)).value : null;
 		Account account;
 		mLoggedIn.TryGetValue(client, out account);
+		if (account == null && (code == BemMsgCodes.UPDATE_BALANCE || code == BemMsgCodes.UPDATE_INFO || code == BemMsgCodes.GET_MY_EVENT_INFO || code == BemMsgCodes.SEND_MESSAGE)) {
+			return;
+		}
 		switch (code) {
 		case BemMsgCodes.GET_INIT_INFO:
 			BemSession.WriteFrame(stream, BemMsgCodes.GET_INIT_INFO_RESPONSE, data.init);
@@ -147,6 +152,9 @@ public class GameServer
 			BemSession.WriteFrame(stream, code, BemSession.Ints(account.user.balance, account.user.balancevip));
 			break;
 		case BemMsgCodes.MORE_CONFIG:
+			// Indices 2 and 3 count the missions [name, description, reward] and events [title, content].
+			data.moreConfig.lstIntValue[2] = data.missions.Count / 3;
+			data.moreConfig.lstIntValue[3] = data.events.Count / 2;
 			BemSession.WriteFrame(stream, code, data.moreConfig);
 			break;
 		case BemMsgCodes.HOME_MESSAGE:
@@ -162,7 +170,7 @@ public class GameServer
 			break;
 		case BemMsgCodes.GET_TOP:
 			IEnumerable<Account> top = text == "rich" ? data.accounts.OrderByDescending(a => a.user.balance)
-				: text == "vip" ? data.accounts.Where(a => a.user.god > 0).OrderByDescending(a => a.user.god)
+				: text == "vip" ? data.accounts.Where(a => a.user.god > 0).OrderByDescending(a => Array.IndexOf(VipTiers, a.user.god))
 				: data.accounts.Where(a => a.games.ContainsKey(text)).OrderByDescending(a => a.games[text]);
 			GameTopUser board = TopUsers(text, top, null);
 			if (text != "rich" && text != "vip") {

@@ -71,7 +71,6 @@ namespace UnityEngine
 		private bool active = true;
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
-		public int layer;
 
 		public GameObject(string name)
 		{
@@ -323,7 +322,6 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type) { return Layout.Template(path); }
 	}
 
@@ -472,7 +470,7 @@ namespace UnityEngine
 			Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 		}
 
-		/// Awake, Start and Update are looked up on the component's own type and its bases.
+		/// Start and Update are looked up on the component's own type and its bases.
 		internal static void Magic(Component c, string method)
 		{
 			for (System.Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)

@@ -85,7 +85,6 @@ namespace UnityEngine
 			GameObject go = Build(prefab.template.root, parent, bindings);
 			if (clone) go.name = prefab.name + "(Clone)";
 			foreach (KeyValuePair<Component, string[]> b in bindings) Bind(go, b.Key, b.Value[0], b.Value[1]);
-			foreach (Component c in bindings.Select(b => b.Key).Distinct().ToList()) Engine.Magic(c, "Awake");
 			return go;
 		}
 

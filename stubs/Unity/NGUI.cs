@@ -173,9 +173,7 @@ public static class NGUITools
 	/// Builds the prefab under the parent.
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = Layout.Instantiate(prefab, parent.transform);
-		go.layer = parent.layer;
-		return go;
+		return Layout.Instantiate(prefab, parent.transform);
 	}
 }
 

@@ -13,7 +13,6 @@ namespace TakePictureWp8
 
 public class FBResult
 {
-	public string Text;
 }
 
 public delegate void FacebookDelegate(FBResult result);
@@ -28,6 +27,6 @@ public static class FB
 		UserId = "fb" + Convert.ToUInt32(SystemInfo.deviceUniqueIdentifier.Substring(0, 8), 16);
 		AccessToken = Guid.NewGuid().ToString("N");
 		Engine.Print("FB.Login " + scope + " -> " + UserId);
-		callback(new FBResult { Text = UserId });
+		callback(new FBResult());
 	}
 }
