@@ -96,7 +96,6 @@ namespace UnityEngine
 			foreach (KeyValuePair<string, List<string[]>> c in node.components)
 			{
 				Component comp = go.AddComponent(FindType(c.Key));
-				bindings.Add(new KeyValuePair<Component, string[]>(comp, new[] { string.Empty, string.Empty }));
 				foreach (string[] arg in c.Value) bindings.Add(new KeyValuePair<Component, string[]>(comp, arg));
 			}
 			foreach (Node child in node.children) Build(child, go.transform, bindings);
@@ -105,7 +104,6 @@ namespace UnityEngine
 
 		private static void Bind(GameObject root, Component c, string member, string value)
 		{
-			if (member == string.Empty) return;
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			FieldInfo field = c.GetType().GetField(member, flags);
 			PropertyInfo prop = field == null ? c.GetType().GetProperty(member, flags) : null;
