@@ -470,7 +470,7 @@ public class LoginScene : BaseScene
 			ClearAllLoadingBox ();
 			Debug.Log("username sdk ="+ BemContext.GetInstance().mInfo.username + "   " + BemContext.GetInstance().mInfo.accessToken);
 			
-			if(!BemContext.GetInstance().mInfo.username.Equals(string.Empty) && !BemContext.GetInstance().mInfo.accessToken.Equals(string.Empty)){
+			if(BemContext.GetInstance().mInfo.username != null && !BemContext.GetInstance().mInfo.username.Equals(string.Empty) && BemContext.GetInstance().mInfo.accessToken != null && !BemContext.GetInstance().mInfo.accessToken.Equals(string.Empty)){
 				Debug.Log("login sdk");
 				BemContext.GetInstance().session.LoginBySdk(BemContext.GetInstance().mInfo.username, BemContext.GetInstance().mInfo.accessToken);
 			}
@@ -510,9 +510,9 @@ public class LoginScene : BaseScene
 			vsUpdate = new VersionUpdate ();
 			bem.proto.Version v = loginResponse.version;
 			if (v != null) {
-				int recommedVersion = int.Parse(v.versionRcmUpdate.Replace(".", string.Empty).Trim());
-				int forceVersion = int.Parse(v.versionForceUpdate.Replace(".", string.Empty).Trim());
-				int currentVersion = int.Parse(BemConstants.CLIENT_VERSION.Replace(".", string.Empty).Trim());
+				System.Version recommedVersion = new System.Version(v.versionRcmUpdate.Trim());
+				System.Version forceVersion = new System.Version(v.versionForceUpdate.Trim());
+				System.Version currentVersion = new System.Version(BemConstants.CLIENT_VERSION.Trim());
 				vsUpdate.action = 0;
 				if (currentVersion < forceVersion) {
 					vsUpdate.action = 2;

@@ -126,6 +126,9 @@ public class BemUtil
 		case VIP_RUBY:
 			nextLevel = VIP_JEWEL_RED;
 			break;
+		case VIP_JEWEL_RED:
+			nextLevel = VIP_JEWEL_RED;
+			break;
 		default:
 			break;
 		}
@@ -194,7 +197,7 @@ public class BemUtil
 		} else {
 			result = StaticData.lstblind;
 		}
-		if(result == null && !IsPlayingVip())
+		if(result == null)
 		{
 			List<long> array = new List<long>{
 				500,
@@ -580,7 +583,7 @@ public class BemUtil
 	{
 		string str = input;
 		
-		if(input.Length != 4)
+		if(input.Length > 2 && input.Length != 4)
 		{
 			int q = input.Length-2;
 			char[] arr = new char[q];
@@ -605,7 +608,7 @@ public class BemUtil
 	public static Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Texture2D sourceTex)
 	{
 		Color[] colors = sourceTex.GetPixels(0,0, sourceTex.width, sourceTex.height);
-		Texture2D targetTex = new Texture2D(h, w);
+		Texture2D targetTex = new Texture2D(w, h);
 		for(int gridCoorder = 0; gridCoorder < h*w; gridCoorder++)
 		{
 			//convert to x and y coordinate

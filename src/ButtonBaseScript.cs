@@ -56,7 +56,7 @@ public class ButtonBaseScript : MonoBehaviour
 	
 	public void SetLabel(string strTitle)
 	{
-		GameObject label= transform.Find("Label").gameObject;
+		Transform label= transform.Find("Label");
 		if(label != null)
 		{
 			label.GetComponent<UILabel>().text= strTitle;

@@ -69,7 +69,7 @@ public class PanelServerMessage : PopupBase
         if (lstServerMessage.Count > 0)
         {
             GameObject goContent = transform.Find("Box/Scroll View Content/LabelMsgContent").gameObject;
-            goContent.GetComponent<UILabel>().text = lstServerMessage[0].content;
+            goContent.GetComponent<UILabel>().text = lstServerMessage[0].content.Replace("\\n", "\n");
         }
     }
 
@@ -85,7 +85,7 @@ public class PanelServerMessage : PopupBase
         GameObject goContent = transform.Find("Box/Scroll View Content/LabelMsgContent").gameObject;
         GameObject goScrolltmp = transform.Find("Box/Scroll View Content").gameObject;
 
-        string c = sm.content.Replace("\n", "\n");
+        string c = sm.content.Replace("\\n", "\n");
         goContent.GetComponent<UILabel>().text = c;
         Debug.Log("tb= " + sm.content);
         // Scrolls the content back to the top, so a new message is not shown at the old scroll

@@ -137,6 +137,7 @@ public class PanelTopUp : MonoBehaviour {
 		foreach(GameObject aGo in mLstGoCellFriend){
 			if(aGo!=null) Destroy(aGo);
 		}
+		mLstGoCellFriend.Clear();
 
 		foreach(ActionItem  item in lstActionItem ) {
 			Object ob = Resources.Load("CellSelection",typeof(Object));

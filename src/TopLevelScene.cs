@@ -20,6 +20,7 @@ public class TopLevelScene : BaseScene
     private UIScrollView uiScrollLevelView;
 
     private List<User> mListUserLevel = new List<User>();
+    private string mLevelGameCode;
     private List<GameObject> mLstGoUserLevel = new List<GameObject>();
 
     public GameObject goScrollRichUser;
@@ -103,6 +104,7 @@ public class TopLevelScene : BaseScene
         }
         this.mListUserLevel.Clear();
         this.mLstGoUserLevel.Clear();
+        this.mLevelGameCode = gameCode;
         
         BemContext.GetInstance().session.RequestTopLevel(gameCode);
     }
@@ -299,9 +301,9 @@ public class TopLevelScene : BaseScene
     
     protected void SetDataForTopLevel(GameTopUser gameTopUser)
     {
-        // Any gameName other than "rich" or "vip" is taken as a game code, so this tab accepts
-        // every per-game reply.
-        if (gameTopUser.gameName.Equals("rich") || gameTopUser.gameName.Equals("vip"))
+        // Only the reply for the game last requested is taken, so a rich or VIP reply, or a late
+        // reply for a game tapped before, is dropped.
+        if (!gameTopUser.gameName.Equals(this.mLevelGameCode))
         {
             return;
         }

@@ -66,6 +66,8 @@ public class BemUtilTests : GameTest
 		Assert.Equal(new List<long> { 10000, 50000 }, BemUtil.GetListBlind());
 		info.currentGameCode = "vipphom";
 		Assert.Equal(new List<long> { 1000, 2000 }, BemUtil.GetListBlind());
+		StaticData.lstblindvip = null;
+		Assert.Equal(9, BemUtil.GetListBlind().Count);
 		StaticData.lstblind = new List<long> { 500, 1000, 100, -1 };
 		info.currentGameCode = "phom";
 		Assert.Null(BemUtil.GetListBlind());
@@ -90,6 +92,11 @@ public class BemUtilTests : GameTest
 		Assert.Equal(1, round.GetPixel(3, 3).a);
 		Assert.Equal(0.8f, round.GetPixel(0, 3).a);
 		Assert.Null(BemUtil.CalculateRoundTexture(null));
+		source.SetPixel(9, 0, Color.clear);
+		Texture2D wide = BemUtil.CalculateTexture(6, 10, 20, 5, 3, source);
+		Assert.Equal(10, wide.width);
+		Assert.Equal(0, wide.GetPixel(9, 0).a);
+		Assert.Equal(1, wide.GetPixel(0, 5).a);
 	}
 
 	[Fact]

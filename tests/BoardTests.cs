@@ -60,6 +60,9 @@ public class BoardTests : GameTest
 		Run("click ButtonToggle(Clone)#3");
 		Assert.Contains("ScrollLevel/CellPlayerTopLevel(Clone)/LabelName#1: \"DaveBig\"", Screen);
 		Assert.Equal(2, Screen.Split('\n').Count(l => l.Contains("ScrollLevel/CellPlayerTopLevel(Clone)/LabelName")));
+		Engine.Click("ButtonToggle(Clone)#3");
+		Run("click ButtonToggle(Clone)#9");
+		Assert.Contains("ScrollLevel/CellPlayerTopLevel(Clone)/LabelName: \"BobPro\"", Screen);
 		Run("back", "wait 0.5");
 		Assert.Equal("SceneGames", Application.loadedLevelName);
 	}
