@@ -54,9 +54,9 @@ public class GameServer
 
 	public static void Main(string[] args)
 	{
-		string server = Environment.GetEnvironmentVariable("BEM_SERVER") ?? "127.0.0.1:8800";
+		ServerManager.GetInstance().LoadDefaultServer();
 		GameServer gs = new GameServer(args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "data.json"));
-		Console.WriteLine("Game server stand-in on 127.0.0.1:" + gs.Start(int.Parse(server.Substring(server.LastIndexOf(':') + 1))));
+		Console.WriteLine("Game server stand-in on 127.0.0.1:" + gs.Start(ServerManager.GetInstance().port));
 		Thread.Sleep(Timeout.Infinite);
 	}
 
