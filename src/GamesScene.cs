@@ -103,7 +103,7 @@ public class GamesScene : BaseScene{
 		BemContext.GetInstance().session.UpdateBalance();
 
 		// Config is requested only once per context. Later visits reuse the cached list. When the
-		// server replies, event 20006 fills the cache and applies it.
+		// server replies, MORE_CONFIG fills the cache and applies it.
 		if(BemContext.GetInstance().lstMoreConfig.Count == 0){
 			BemContext.GetInstance().session.GetMoreConfig();
 		}else{
@@ -130,7 +130,7 @@ public class GamesScene : BaseScene{
 		}
 		Debug.Log("dis game ="+s);
 		
-		// Home messages work the same way. If the cache is empty they are fetched, and event 3550
+		// Home messages work the same way. If the cache is empty they are fetched, and HOME_MESSAGE
 		// delivers them. Otherwise the cached ones go straight to the box.
 		if(BemContext.GetInstance().lstHomeMsg.Count == 0){
 			BemContext.GetInstance().session.GetHomeMessage();
@@ -907,13 +907,13 @@ public class GamesScene : BaseScene{
 		
 		switch(kEvent.eventId){
 				
-			case 23804:		// user has money transferred
+			case BemMsgCodes.TRANSFER_NOTIFY:		// user has money transferred
 				if(BemContext.GetInstance().totalTransfer > 0){
 						goBtnTransfer.transform.Find("SpriteNotify").gameObject.SetActive(true);
 						goBtnTransfer.transform.Find("SpriteNotify/TextNotify").gameObject.GetComponent<UILabel>().text = BemContext.GetInstance().totalTransfer+string.Empty;
 				}
 				break;	
-			case 3550:		// home message notify
+			case BemMsgCodes.HOME_MESSAGE:		// home message notify
 				CommonVectorValue cvHome = (CommonVectorValue)kEvent.dataObject;
 				List<long> lIntHome = cvHome.lstIntValue;
 				List<string> lstStr = cvHome.lstStringValue;
@@ -972,7 +972,7 @@ public class GamesScene : BaseScene{
 				
 				break;
 					
-			case 20006:		// more config received
+			case BemMsgCodes.MORE_CONFIG:		// more config received
 				CommonVectorValue cv = (CommonVectorValue)kEvent.dataObject;
 				List<long> lInt = cv.lstIntValue;
 				// Appends to the cache. Start requests config only when the cache is empty, so
@@ -1002,7 +1002,7 @@ public class GamesScene : BaseScene{
 				
 				break;
 				
-			case 30:		// change info success
+			case BemMsgCodes.UPDATE_INFO:		// change info success
 				ShowToastMessage("Cập nhật thông tin thành công!");
 				// The pending tmp values become real only once the server confirms the change.
 				BemContext.GetInstance().mInfo.screenname = BemContext.GetInstance().mInfo.tmpScreename;
@@ -1022,7 +1022,7 @@ public class GamesScene : BaseScene{
 				}
 				break;
 			
-			case 32:		// balance updated
+			case BemMsgCodes.UPDATE_BALANCE:		// balance updated
 				
 				CommonVectorValue cv1 = (CommonVectorValue)kEvent.dataObject;
 				// Index 0 holds the xu balance and index 1 the chip balance.
@@ -1046,7 +1046,7 @@ public class GamesScene : BaseScene{
 				
 				break;
 
-			case 31:		// mission notify
+			case BemMsgCodes.MISSION_STATUS:		// mission notify
 				CommonVectorValue cvp = (CommonVectorValue)kEvent.dataObject;
 				List<string> lstString = cvp.lstStringValue;
 				// Entries come in triples of name, description and reward. Any leftover strings

@@ -28,10 +28,10 @@ public class PanelTop : PopupBase {
 	  UIPanel aUIPanel = goScrollLevelUser.GetComponent<UIPanel>();
 	  float yViewSize = aUIPanel.GetViewSize().y ;
 	  float yOffset = -109;
-	  float yStart = yViewSize/2-106/2+yOffset;
+	  float yStart = yViewSize/2-H_CELL/2+yOffset;
 	  // Continues below existing rows: with 10 users already listed, the first new row sits 1060
 	  // units under yStart.
-	  float y = yStart - mListUserLevel.Count*106;
+	  float y = yStart - mListUserLevel.Count*H_CELL;
 	  float x =0;
 	  foreach (bem.proto.User  protoUser in gameTopUser.lstUser){
 		  

@@ -25,7 +25,7 @@ public class TopEvent : BaseScene
         base.Start();
         this.uiScrollEventView = this.goScrollEvent.GetComponent<UIScrollView>();
         this.ShowLoadingBox();
-        // Both requests go out together, so their replies (3522 and 3523) may arrive in either
+        // Both requests go out together, so their replies (GET_TOP_EVENT and GET_MY_EVENT_INFO) may arrive in either
         // order and each is handled on its own.
         BemContext.GetInstance().session.GetTopEvent(StaticData.eventId);
         BemContext.GetInstance().session.GetMyEventInfo(StaticData.eventId);
@@ -67,7 +67,7 @@ public class TopEvent : BaseScene
 
         switch (kEvent.eventId)
         {
-            case 3523:
+            case BemMsgCodes.GET_MY_EVENT_INFO:
                 {
                     CommonVectorValue data = (CommonVectorValue)kEvent.dataObject;
                     // Only the first value is read, so an empty lstIntValue would throw here.
@@ -76,7 +76,7 @@ public class TopEvent : BaseScene
                     label.GetComponent<UILabel>().text = "Hiện tại bạn đang được " + eventValue + " điểm";
                 }
                 break;
-            case 3522:
+            case BemMsgCodes.GET_TOP_EVENT:
                 {
                     GameTopUser gameTopUser = (GameTopUser)kEvent.dataObject;
                     SetDataForTopLevel(gameTopUser);

@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Leaderboard with three tabs (per-game level, rich and VIP). Each tab has its own scroll view,
-/// row list and user list, and all three arrive under event 1321.
+/// row list and user list, and all three arrive under GET_TOP.
 /// </summary>
 public class TopLevelScene : BaseScene
 {
@@ -44,7 +44,7 @@ public class TopLevelScene : BaseScene
     public GameObject goAnchorTopRich;
 
     /// <summary>
-    /// Chooses which tab's list a 1321 reply is routed to, so it must be set before the matching
+    /// Chooses which tab's list a GET_TOP reply is routed to, so it must be set before the matching
     /// request is sent.
     /// </summary>
     public int mType = 1;
@@ -129,7 +129,7 @@ public class TopLevelScene : BaseScene
         {
             // The three tabs share one event id. The reply goes to whichever tab mType names, and
             // each setter also checks gameName to drop replies meant for another tab.
-            case 1321:
+            case BemMsgCodes.GET_TOP:
                 {
                     GameTopUser gameTopUser = (GameTopUser)kEvent.dataObject;
                     Debug.Log("gamename = " + gameTopUser.gameName + " " + this.mType);

@@ -106,7 +106,7 @@ public class TopRichScene : BaseScene
 
         switch (kEvent.eventId)
         {
-            case 1321:
+            case BemMsgCodes.GET_TOP:
             {
                 GameTopUser gameTopUser = (GameTopUser)kEvent.dataObject;
 

@@ -110,7 +110,7 @@ public class TopVipScene : BaseScene
 
         switch (kEvent.eventId)
         {
-            case 1321:
+            case BemMsgCodes.GET_TOP:
             {
                 GameTopUser gameTopUser = (GameTopUser)kEvent.dataObject;
 
