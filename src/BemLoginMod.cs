@@ -288,8 +288,8 @@ public class LoginScene : BaseScene
 	{
 		UIInput inputUsername = GameObject.Find ("TextFieldUsername").GetComponent<UIInput> ();
 		UIInput inputPassword = GameObject.Find ("TextFieldPassword").GetComponent<UIInput> ();
-		String usn = (String)inputUsername.value;
-		String pwd = (String)inputPassword.value;
+		String usn = inputUsername.value;
+		String pwd = inputPassword.value;
 		Debug.Log ("---------- Login with usn: " + usn);
 		if (usn == string.Empty || pwd == string.Empty) {
 			ShowToastMessage ("Hãy nhập tên tài khoản và mật khẩu");

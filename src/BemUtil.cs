@@ -294,7 +294,7 @@ public class BemUtil
 
 	public static string FormatCurrency(long value){
 		string prefix = value >= 0 ? string.Empty : "-";
-		return prefix + FormatCurrency(System.Math.Abs((long)value) + string.Empty);
+		return prefix + FormatCurrency(System.Math.Abs(value) + string.Empty);
 	}
 
 	public static string FormatCurrency(string input){
@@ -388,7 +388,7 @@ public class BemUtil
 		List<long> lstResult = new List<long>();
 		foreach(long l in lstInput)
 		{
-			lstResult.Add((long )l);
+			lstResult.Add(l);
 		}
 		return lstResult; 
 	}

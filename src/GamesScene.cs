@@ -89,7 +89,7 @@ public class GamesScene : BaseScene{
 		bool isShow = false;
 		// Gender 0 means none has been chosen yet, so the gender dialog opens. isShow then
 		// suppresses the news popup so the two don't stack.
-		if(BemContext.GetInstance().mInfo.gender == (byte)0 && BemContext.GetInstance().session.mConnected){
+		if(BemContext.GetInstance().mInfo.gender == 0 && BemContext.GetInstance().session.mConnected){
 
 			GameObject goUI =  GameObject.Find("UI Root");	
 			if(goUI == null)
@@ -155,11 +155,11 @@ public class GamesScene : BaseScene{
 		if(goSprite == null)
 			return;
 	
-		if(BemContext.GetInstance().mInfo.gender == (byte)0){			//Gender = 0: no gender
+		if(BemContext.GetInstance().mInfo.gender == 0){			//Gender = 0: no gender
 			goSprite.GetComponent<UISprite>().spriteName = "avatar_none";
-		}else if(BemContext.GetInstance().mInfo.gender == (byte)1){		// male
+		}else if(BemContext.GetInstance().mInfo.gender == 1){		// male
 			goSprite.GetComponent<UISprite>().spriteName = "avatar_boy";
-		}else if(BemContext.GetInstance().mInfo.gender == (byte)2){		// Female
+		}else if(BemContext.GetInstance().mInfo.gender == 2){		// Female
 			goSprite.GetComponent<UISprite>().spriteName = "avatar_girl";
 		}
 		

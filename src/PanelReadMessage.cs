@@ -39,7 +39,7 @@ public class PanelReadMessage : PopupBase {
             return;
         }
 
-        Object obj = (Object)Resources.Load("PanelSendMessage", typeof(Object));
+        Object obj = Resources.Load("PanelSendMessage", typeof(Object));
         GameObject go = NGUITools.AddChild(uiRoot, (GameObject)obj);
         PanelSendMessage panel = go.GetComponent<PanelSendMessage>();
         panel.SetInfo("Trả lời:" + mToUser, mToUser);

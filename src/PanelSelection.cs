@@ -33,7 +33,7 @@ public class PanelSelection : PopupBase
         // mSelectionItemClick and closes the popup.
         foreach(ActionItem item in lstActionItem)
         {
-            Object o = (Object)Resources.Load("CellSelection", typeof(Object));
+            Object o = Resources.Load("CellSelection", typeof(Object));
             GameObject go = null;
             ButtonBaseScript bbs = null;
             go = NGUITools.AddChild(goScroll, (GameObject)o);
@@ -84,7 +84,7 @@ public class PanelSelection : PopupBase
         GameObject goScroll = transform.Find("Box/Scroll View").gameObject;
         foreach(ActionItem item in lstActionItem)
         {
-            Object o = (Object)Resources.Load("CellSelection", typeof(Object));
+            Object o = Resources.Load("CellSelection", typeof(Object));
             GameObject go = null;
             ButtonBaseScript bbs = null;
             go = NGUITools.AddChild(goScroll, (GameObject)o);

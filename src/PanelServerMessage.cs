@@ -37,7 +37,7 @@ public class PanelServerMessage : PopupBase
         int count = 0;
         foreach (ServerMessage sm in lstServerMessage)
         {
-            Object o = (Object)Resources.Load("CellServerMessage", typeof(Object));
+            Object o = Resources.Load("CellServerMessage", typeof(Object));
             GameObject go = null;
             ButtonBaseScript bbs = null;
             go = NGUITools.AddChild(goScroll, (GameObject)o);

@@ -32,7 +32,7 @@ public class PanelServerSelection : MonoBehaviour {
         foreach(ActionItem item in lstActionItem)
         {
 			
-            Object o = (Object)Resources.Load("CellSelection", typeof(Object));
+            Object o = Resources.Load("CellSelection", typeof(Object));
             GameObject go = null;
             ButtonBaseScript bbs = null;
             go = NGUITools.AddChild(goScroll, (GameObject)o);
