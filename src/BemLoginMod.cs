@@ -91,9 +91,9 @@ public class HelpScene : BaseScene {
 				button.SetOff();
 			}
 		}
-		RequestListTopLevel(gameID);
+		RequestHelp(gameID);
 	}
-	public void RequestListTopLevel(String gameCode){
+	public void RequestHelp(String gameCode){
 		ShowDelayLoadingBox ();
 		BemContext.GetInstance ().session.RequestHelp (gameCode);
 	}
@@ -723,13 +723,13 @@ public class NewsScene : BaseScene
 			cell.SetUserGameInfo(newsFit,index);
 			cell.SetPosition(new Vector2(x,y));
 			ButtonBaseScript tableButton = instanceMess.GetComponent<ButtonBaseScript>();
-			tableButton.callback = new ButtonBaseCallback (TableCellPlayerVipClick);
+			tableButton.callback = new ButtonBaseCallback (TableCellNewsClick);
 			y -= H_CELL;
 			mLstGoNews.Add(instanceMess);
 		}
 	}
 	
-	public void TableCellPlayerVipClick(GameObject go)
+	public void TableCellNewsClick(GameObject go)
 	{
 		CellNews cellGo = go.GetComponent<CellNews>();
 		cellGo.Read();

@@ -444,9 +444,9 @@ public class GamesScene : BaseScene{
 				StartCoroutine(DownloadAndShowAvatar(urlAvt));
 			}
 		}
-		GameObject goLevel = GameObject.Find("Button Info/Label");
-		if(goLevel != null){
-			UILabel labelText = goLevel.GetComponent<UILabel>();
+		GameObject goName = GameObject.Find("Button Info/Label");
+		if(goName != null){
+			UILabel labelText = goName.GetComponent<UILabel>();
 			labelText.text = BemContext.GetInstance().mInfo.screenname;
 		}
 
@@ -544,12 +544,12 @@ public class GamesScene : BaseScene{
 	
 	public void ButtonMenuClick(){
 		
-		GameObject goTable = GameObject.Find("PanelHomeMenu");
+		GameObject goMenu = GameObject.Find("PanelHomeMenu");
 		// The menu button works as a toggle: if the menu is open it is destroyed, otherwise it is
 		// created. Naming the new panel "PanelHomeMenu" makes the next Find succeed even when the
 		// other prefab was loaded.
-		if(goTable != null){
-			GameObject.Destroy(goTable);
+		if(goMenu != null){
+			GameObject.Destroy(goMenu);
 		}else{
 			GameObject goUI = GameObject.Find("AnchorTopRight");
 			if(goUI == null)
@@ -1032,15 +1032,15 @@ public class GamesScene : BaseScene{
 				BemContext.GetInstance().mInfo.balance = xu;
 				BemContext.GetInstance().mInfo.balanceVip = chip;
 				
-				GameObject goScrename1 = GameObject.Find("Button Koin/Label");
-				if(goScrename1 != null){
-					UILabel labelText = goScrename1.GetComponent<UILabel>();
+				GameObject goKoin = GameObject.Find("Button Koin/Label");
+				if(goKoin != null){
+					UILabel labelText = goKoin.GetComponent<UILabel>();
 					labelText.text = BemUtil.FormatCurrencyAndRoundUp( BemContext.GetInstance().mInfo.balance);
 				}
 				
-				GameObject goScrename2 = GameObject.Find("Button Chip/Label");
-				if(goScrename2 != null){
-					UILabel labelText = goScrename2.GetComponent<UILabel>();
+				GameObject goChip = GameObject.Find("Button Chip/Label");
+				if(goChip != null){
+					UILabel labelText = goChip.GetComponent<UILabel>();
 					labelText.text = BemUtil.FormatCurrencyAndRoundUp(BemContext.GetInstance().mInfo.balanceVip);
 				}
 				

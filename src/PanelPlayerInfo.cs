@@ -18,7 +18,7 @@ public class PanelPlayerInfo : PopupBase {
     {
         UILabel lbName = transform.Find("Box/LabelName").GetComponent<UILabel>();
         UILabel lbkoin = transform.Find("Box/LabelKoin").GetComponent<UILabel>();
-        UILabel lbVip = transform.Find("Box/LabelChip").GetComponent<UILabel>();
+        UILabel lbChip = transform.Find("Box/LabelChip").GetComponent<UILabel>();
         UILabel lbInfo = transform.Find("Box/LabelPlaying").GetComponent<UILabel>();
 		if (!amIHost)
 		{
@@ -36,7 +36,7 @@ public class PanelPlayerInfo : PopupBase {
         lbName.text = un;
 		Debug.Log("Balance Chip =" + player.balanceChip);
         lbkoin.text = BemUtil.FormatCurrency(player.balance);
-        lbVip.text = BemUtil.FormatCurrency(player.balanceChip);
+        lbChip.text = BemUtil.FormatCurrency(player.balanceChip);
         lbInfo.text = "Đang chơi: " + BemUtil.GetGameTitleFromCode(BemContext.GetInstance().mInfo.currentGameCode);
 
         if (textureAvt != null)

@@ -44,7 +44,7 @@ public class PanelSelectGender : PopupBase {
 	public void ButtonUpdateClick()
 	{	
         string screename = GameObject.Find("TextInput/Label").GetComponent<UILabel>().text.Trim();
-        BaseScene  startBoard = GameObject.Find("UI Root").GetComponent<BaseScene>();
+        BaseScene  scene = GameObject.Find("UI Root").GetComponent<BaseScene>();
         Debug.Log("ButtonUpdateClick="+screename);
 
 
@@ -52,24 +52,24 @@ public class PanelSelectGender : PopupBase {
         // yet.
         if(mGender == 0)
         {
-            startBoard.ShowToastMessage("Chưa lựa chọn giới tính!");
+            scene.ShowToastMessage("Chưa lựa chọn giới tính!");
             return;
         }
 		else if(screename.Length < 6)
 		{
-			startBoard.ShowToastMessage("Độ dài tên hiển thị phải hơn 6 kí tự!");
+			scene.ShowToastMessage("Độ dài tên hiển thị phải hơn 6 kí tự!");
             return;
 		}
 		else if(screename.Contains(" "))
 		{
-			startBoard.ShowToastMessage("Tên hiển thị chưa đúng!");
+			scene.ShowToastMessage("Tên hiển thị chưa đúng!");
             return;
 		}
         else
         {
             // Shows the loading box and keeps the name in tmpScreename until the server answers;
             // this popup does not close here.
-            startBoard.ShowLoadingBox();
+            scene.ShowLoadingBox();
             BemContext.GetInstance().mInfo.tmpScreename = screename;
             BemContext.GetInstance().session.UpdateGender(mGender, screename);
         }    

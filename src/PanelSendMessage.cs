@@ -28,10 +28,10 @@ public class PanelSendMessage : PopupBase {
         // silent, and the popup stays open.
         if (title.Length < 5 || content.Length < 5)
         {
-            BaseScene uiName = BemContext.GetInstance().mCurrentScence;
-            if (uiName != null)
+            BaseScene scene = BemContext.GetInstance().mCurrentScence;
+            if (scene != null)
             {
-                uiName.ShowToastMessage("Tiêu đề và nội dung phải dài hơn 5 kí tự");
+                scene.ShowToastMessage("Tiêu đề và nội dung phải dài hơn 5 kí tự");
             }
             return;
         }

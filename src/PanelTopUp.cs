@@ -17,7 +17,7 @@ public class PanelTopUp : MonoBehaviour {
 	private bool vinaOn = true;
 	private bool mobiOn = true;
 	
-	private	List<GameObject> 		mLstGoCellFriend = new List<GameObject>();
+	private	List<GameObject> 		mLstGoCellTyGia = new List<GameObject>();
 	// Use this for initialization
 	
 	public void Start () {
@@ -134,17 +134,17 @@ public class PanelTopUp : MonoBehaviour {
 		
 		// Cells from an earlier tab switch are destroyed first so repeated clicks do not stack
 		// duplicate rows.
-		foreach(GameObject aGo in mLstGoCellFriend){
+		foreach(GameObject aGo in mLstGoCellTyGia){
 			if(aGo!=null) Destroy(aGo);
 		}
-		mLstGoCellFriend.Clear();
+		mLstGoCellTyGia.Clear();
 
 		foreach(ActionItem  item in lstActionItem ) {
 			Object ob = Resources.Load("CellSelection",typeof(Object));
 			GameObject aGo = null;
 			ButtonBaseScript aBtnBaseScript = null;
 			aGo = NGUITools.AddChild(goScroll,(GameObject)ob);
-			mLstGoCellFriend.Add(aGo );
+			mLstGoCellTyGia.Add(aGo );
 			
 			aBtnBaseScript = aGo.GetComponent<ButtonBaseScript>();
 			aBtnBaseScript.buttonId = item.actionId;
@@ -239,12 +239,12 @@ public class PanelTopUp : MonoBehaviour {
 		GameObject goUIRoot = GameObject.Find("UI Root");
 		if(goUIRoot==null)return;
 		Object PanelUIResource = Resources.Load("PanelTheCao",typeof(Object));
-		GameObject goPanelPlayerInfo = NGUITools.AddChild(goUIRoot,(GameObject)PanelUIResource);
-		Vector2 lPos = goPanelPlayerInfo.transform.localPosition;
+		GameObject goPanelTheCao = NGUITools.AddChild(goUIRoot,(GameObject)PanelUIResource);
+		Vector2 lPos = goPanelTheCao.transform.localPosition;
 		// The card-entry panel is raised to y = 100 from its spawn position.
 		lPos.y = 100;
-		goPanelPlayerInfo.transform.localPosition = lPos;
-		PanelTheCao aPanelTheCao =  goPanelPlayerInfo.GetComponent<PanelTheCao>();
+		goPanelTheCao.transform.localPosition = lPos;
+		PanelTheCao aPanelTheCao =  goPanelTheCao.GetComponent<PanelTheCao>();
 		// The first argument is the issuer code and the second the name shown to the player.
 		aPanelTheCao.SetIssuer("VTT","Viettel");
 	}
@@ -257,11 +257,11 @@ public class PanelTopUp : MonoBehaviour {
 		GameObject goUIRoot = GameObject.Find("UI Root");
 		if(goUIRoot==null)return;
 		Object PanelUIResource = Resources.Load("PanelTheCao",typeof(Object));
-		GameObject goPanelPlayerInfo = NGUITools.AddChild(goUIRoot,(GameObject)PanelUIResource);
-		Vector2 lPos = goPanelPlayerInfo.transform.localPosition;
+		GameObject goPanelTheCao = NGUITools.AddChild(goUIRoot,(GameObject)PanelUIResource);
+		Vector2 lPos = goPanelTheCao.transform.localPosition;
 		lPos.y = 100;
-		goPanelPlayerInfo.transform.localPosition = lPos;
-		PanelTheCao aPanelTheCao =  goPanelPlayerInfo.GetComponent<PanelTheCao>();
+		goPanelTheCao.transform.localPosition = lPos;
+		PanelTheCao aPanelTheCao =  goPanelTheCao.GetComponent<PanelTheCao>();
 		aPanelTheCao.SetIssuer("MOBI","MobiPhone");
 	}
 	
@@ -273,11 +273,11 @@ public class PanelTopUp : MonoBehaviour {
 		GameObject goUIRoot = GameObject.Find("UI Root");
 		if(goUIRoot==null)return;
 		Object PanelUIResource = Resources.Load("PanelTheCao",typeof(Object));
-		GameObject goPanelPlayerInfo = NGUITools.AddChild(goUIRoot,(GameObject)PanelUIResource);
-		Vector2 lPos = goPanelPlayerInfo.transform.localPosition;
+		GameObject goPanelTheCao = NGUITools.AddChild(goUIRoot,(GameObject)PanelUIResource);
+		Vector2 lPos = goPanelTheCao.transform.localPosition;
 		lPos.y = 100;
-		goPanelPlayerInfo.transform.localPosition = lPos;
-		PanelTheCao aPanelTheCao =  goPanelPlayerInfo.GetComponent<PanelTheCao>();
+		goPanelTheCao.transform.localPosition = lPos;
+		PanelTheCao aPanelTheCao =  goPanelTheCao.GetComponent<PanelTheCao>();
 		aPanelTheCao.SetIssuer("Vina","VinaPhone");
 	}
 	
@@ -325,7 +325,7 @@ public class PanelTopUp : MonoBehaviour {
 			return  ;
 		}
 		try {
-			bem.proto.SmsSyntax sSmsSyntax10 = null;
+			bem.proto.SmsSyntax sSmsSyntax15 = null;
 			List<bem.proto.SmsSyntax> lstSmsSyntax = BemContext.GetInstance().lstSmsSyntax;
 			foreach(bem.proto.SmsSyntax item in lstSmsSyntax ){
 				string strCsNumber = item.serviceNumber .ToString();
@@ -333,14 +333,14 @@ public class PanelTopUp : MonoBehaviour {
 				char sms10 = '1';
 				if(strCsNumber.Length >1) sms10 = strCsNumber[1];
 				if(sms10=='7'){
-					sSmsSyntax10 = item;
+					sSmsSyntax15 = item;
 					break;
 				}
 			}
-			if(sSmsSyntax10!=null)
+			if(sSmsSyntax15!=null)
 			{
-				int servicerNumber = sSmsSyntax10.serviceNumber;
-				string message = sSmsSyntax10.serviceCode+" "+BemContext.GetInstance().mInfo.username ;
+				int servicerNumber = sSmsSyntax15.serviceNumber;
+				string message = sSmsSyntax15.serviceCode+" "+BemContext.GetInstance().mInfo.username ;
 				TakePicture.SendSms(servicerNumber.ToString(),message );
 				ShowToastMsg("Hãy kiểm tra tài khoản sau ít phút");
 				Destroy(gameObject);
