@@ -5,7 +5,7 @@ using Xunit;
 public class BemUtilTests : GameTest
 {
 	[Fact]
-	public void B1_CurrencyTextWithDotsRoundUpAndNegatives()
+	public void CurrencyTextWithDotsRoundUpAndNegatives()
 	{
 		Assert.Equal("1.234.567", BemUtil.FormatCurrency(1234567));
 		Assert.Equal("-1.500", BemUtil.FormatCurrency(-1500));
@@ -17,7 +17,7 @@ public class BemUtilTests : GameTest
 	}
 
 	[Fact]
-	public void B2_VipTitlesStarsNextLevelAndBadge()
+	public void VipTitlesStarsNextLevelAndBadge()
 	{
 		Assert.Equal("Vip Vàng", BemUtil.GetVipTittleFromLevel(2));
 		Assert.Equal("Người chơi phổ thông", BemUtil.GetVipTittleFromLevel(9));
@@ -40,7 +40,7 @@ public class BemUtilTests : GameTest
 	}
 
 	[Fact]
-	public void B3_GameTitlesFullAndShort()
+	public void GameTitlesFullAndShort()
 	{
 		Assert.Equal("MẬU BINH", BemUtil.GetGameTitleFromCode("bing"));
 		Assert.Equal("XÌ TỐ", BemUtil.GetGameTitleFromCode("vipxito"));
@@ -51,7 +51,7 @@ public class BemUtilTests : GameTest
 	}
 
 	[Fact]
-	public void B4_BlindListFromTheRangesByBalance()
+	public void BlindListFromTheRangesByBalance()
 	{
 		PlayerInfo info = BemContext.GetInstance().mInfo;
 		StaticData.lstblind = null;
@@ -74,14 +74,14 @@ public class BemUtilTests : GameTest
 	}
 
 	[Fact]
-	public void B5_EncryptNew()
+	public void EncryptNew()
 	{
 		Assert.Equal("zcmc3dvcGFQ=", BemUtil.EncryptNew("password", 3));
 		Assert.Equal("AYWJjZ==", BemUtil.EncryptNew("abcd", 7));
 	}
 
 	[Fact]
-	public void B6_RoundAvatarTexture()
+	public void RoundAvatarTexture()
 	{
 		Texture2D source = new Texture2D(10, 6);
 		for (int x = 0; x < 10; x++)
@@ -100,7 +100,7 @@ public class BemUtilTests : GameTest
 	}
 
 	[Fact]
-	public void B7_UsernamesDisabledGamesListsAndVipPlay()
+	public void UsernamesDisabledGamesListsAndVipPlay()
 	{
 		Assert.Equal("abcdefghij...", BemUtil.FormatUsername("abcdefghijkl"));
 		Assert.Equal("alice", BemUtil.FormatUsername("alice"));

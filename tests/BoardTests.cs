@@ -13,7 +13,7 @@ public class BoardTests : GameTest
 	private static T Scene<T>() where T : class { return Engine.Find("UI Root").GetComponent<T>(); }
 
 	[Fact]
-	public void H1_HelpTabsAskForTheirTextAndShowIt()
+	public void HelpTabsAskForTheirTextAndShowIt()
 	{
 		Run("load SceneHelp");
 		Assert.Equal(13, Screen.Split('\n').Count(l => l.Contains("ButtonToggle(Clone)")));
@@ -25,7 +25,7 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void N1_NewsListsNoticesAndEventsAndARowOpensItsDetail()
+	public void NewsListsNoticesAndEventsAndARowOpensItsDetail()
 	{
 		Run("load SceneNews");
 		Assert.Contains("CellNews(Clone)/LabelTitle#2: \"Bảo trì\"", Screen);
@@ -41,7 +41,7 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void T1_TopLevelTabsFetchOnceAndTheLevelTabIsPerGame()
+	public void TopLevelTabsFetchOnceAndTheLevelTabIsPerGame()
 	{
 		BemContext.GetInstance().lstDisableGame.Add("baucua");
 		Run("load SceneTopLevel");
@@ -68,7 +68,7 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void T2_T3_TopRichAndTopVipRowsFromTheServer()
+	public void TopRichAndTopVipRowsFromTheServer()
 	{
 		Run("load SceneTopRich");
 		Assert.Contains("CellPlayerTopRich(Clone)/LabelValue#1: \"2.500.000.000 Koin\"", Screen);
@@ -79,7 +79,7 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void T4_TopEventRowsAndOwnScore()
+	public void TopEventRowsAndOwnScore()
 	{
 		Run("load SceneTopEvent");
 		Assert.Contains("LabelMyInfo: \"Hiện tại bạn đang được 120 điểm\"", Screen);
@@ -90,7 +90,7 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void T5_RowOpensPlayerInfoAndMakeFriendGoesToTheServer()
+	public void RowOpensPlayerInfoAndMakeFriendGoesToTheServer()
 	{
 		Run("load SceneTopRich", "click CellPlayerTopRich(Clone)#2");
 		string screen = Screen;
@@ -108,7 +108,7 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void T5_TablePlayerKickOnlyForTheHost()
+	public void TablePlayerKickOnlyForTheHost()
 	{
 		BasePlayer player = new BasePlayer { username = "bob", balance = 5000, balanceChip = 70, vipLevel = 0, gender = 2 };
 		Open<PanelPlayerInfo>("PanelPlayerInfo").SetPlayerInfo(player, false);
@@ -122,7 +122,7 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void T6_AvatarsLoadForVisibleRowsAndScrollUpdateHidesTheOthers()
+	public void AvatarsLoadForVisibleRowsAndScrollUpdateHidesTheOthers()
 	{
 		Run("load SceneTopRich", "wait 0.5");
 		Assert.Contains("CellPlayerTopRich(Clone)/TextureAvt: texture 64x64", Screen);

@@ -14,7 +14,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U1_SettingTogglesAreSaved()
+	public void SettingTogglesAreSaved()
 	{
 		BemContext.GetInstance().mCurrentScence.ShowSetting();
 		Run("wait 0.1");
@@ -31,7 +31,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U2_ServerMessageRowsFirstHighlightedARowShowsItsText()
+	public void ServerMessageRowsFirstHighlightedARowShowsItsText()
 	{
 		Open<PanelServerMessage>("PanelServerMessage").SetListServerMessage("Tin", new List<ServerMessage> { new ServerMessage("A", "Một"), new ServerMessage("B", "Hai") });
 		Run("wait 0.1");
@@ -44,7 +44,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U3_U4_SelectionRowsHandTheirTagToTheListenerAndClose()
+	public void SelectionRowsHandTheirTagToTheListenerAndClose()
 	{
 		object chosen = null;
 		PanelSelection selection = Open<PanelSelection>("PanelSelection");
@@ -64,7 +64,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U5_PasswordGoesTrimmedToTheListener()
+	public void PasswordGoesTrimmedToTheListener()
 	{
 		string password = null;
 		Open<PanelPassword>("PanelPassword").mPasswordInputDone = pwd => password = pwd;
@@ -75,7 +75,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U6_ReadMessageRepliesToTheSenderAndDeleteRunsTheDelegate()
+	public void ReadMessageRepliesToTheSenderAndDeleteRunsTheDelegate()
 	{
 		bool deleted = false;
 		Open<PanelReadMessage>("PanelReadMessage").SetInfo("Chào", "Nội dung", "bob@srv", new EventDelegate(() => deleted = true));
@@ -88,7 +88,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U8_NotEnoughMoneyShowsTheMessageAndThePictureOfItsType()
+	public void NotEnoughMoneyShowsTheMessageAndThePictureOfItsType()
 	{
 		Open<PanelNotEnoughMoney>("PanelNotEnoughMoney").SetMessage("Không đủ tiền", 1);
 		Assert.Contains("LabelContent: \"Không đủ tiền\"", Screen);
@@ -98,7 +98,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U9_MarqueeSlidesInLongTextScrollsThenHidesShortTextAfterSixSeconds()
+	public void MarqueeSlidesInLongTextScrollsThenHidesShortTextAfterSixSeconds()
 	{
 		PanelMarqueeText marquee = Open<PanelMarqueeText>("PanelMarqueeText");
 		marquee.SetText(new string('x', 55));
@@ -117,7 +117,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U10_PokerMenuReportsTheButtonsIdAndCloses()
+	public void PokerMenuReportsTheButtonsIdAndCloses()
 	{
 		int reported = 0;
 		Open<PanelInGamePokerMenu>("PanelInGamePokerMenu").callback = id => reported = id;
@@ -127,7 +127,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U11_TopAppendsRankedPagesAndARowOpensPlayerInfo()
+	public void TopAppendsRankedPagesAndARowOpensPlayerInfo()
 	{
 		BemContext.GetInstance().mInfo.currentGameCode = "phom";
 		PanelTop top = Open<PanelTop>("PanelTop");
@@ -148,7 +148,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U12_PopupFadesOutAndIsDestroyed()
+	public void PopupFadesOutAndIsDestroyed()
 	{
 		PopupBase popup = Open<PopupBase>("PanelFeedback");
 		popup.ClosePopup();
@@ -161,7 +161,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U13_CommonGoMovesWithADurationByDistance()
+	public void CommonGoMovesWithADurationByDistance()
 	{
 		GameObject go = new GameObject("Card");
 		go.transform.parent = Engine.Find("UI Root").transform;
@@ -177,7 +177,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U14_ButtonBaseScriptAndButtonToggle()
+	public void ButtonBaseScriptAndButtonToggle()
 	{
 		GameObject root = Engine.Find("UI Root");
 		ButtonBaseScript button = NGUITools.AddChild(root, (GameObject)Resources.Load("ButtonGame", typeof(Object))).GetComponent<ButtonBaseScript>();
@@ -203,7 +203,7 @@ public class DialogTests : GameTest
 	}
 
 	[Fact]
-	public void U15_TestPopupOpensTheChooseCardPopup()
+	public void TestPopupOpensTheChooseCardPopup()
 	{
 		Engine.Find("UI Root").GetComponent<LoginScene>().TestPopup();
 		Assert.Contains("UI Root/PanelChooseCard(Clone)/Box/ButtonClose", Screen);
@@ -213,7 +213,7 @@ public class DialogTests : GameTest
 public class SendMessageTests : GameTest
 {
 	[Fact]
-	public void U7_SendMessageNeedsFiveCharactersAndGoesToTheServer()
+	public void SendMessageNeedsFiveCharactersAndGoesToTheServer()
 	{
 		StartServer();
 		Login("alice", "alice123");

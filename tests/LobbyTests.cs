@@ -14,7 +14,7 @@ public class LobbyTests : GameTest
 	private static GamesScene Lobby { get { return Engine.Find("UI Root").GetComponent<GamesScene>(); } }
 
 	[Fact]
-	public void G1_OpenShowsThePlayerTheGridAndTheBadges()
+	public void OpenShowsThePlayerTheGridAndTheBadges()
 	{
 		string screen = Screen;
 		Assert.Contains("Button Info/Label: \"AliceVN\"", screen);
@@ -38,7 +38,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G2_ArrowsAndSwipeMoveAPageAndSpringBackAtTheEnds()
+	public void ArrowsAndSwipeMoveAPageAndSpringBackAtTheEnds()
 	{
 		Assert.DoesNotContain("ArrowLeft", Screen);
 		Run("click ArrowRight", "wait 1");
@@ -56,7 +56,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G3_GameButtonStoresItsCodeAndAsksForTables()
+	public void GameButtonStoresItsCodeAndAsksForTables()
 	{
 		Run("click Scroll View/ButtonGame(Clone)#2");
 		Assert.Equal("poker", BemContext.GetInstance().mInfo.currentGameCode);
@@ -64,7 +64,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G4_PlayerWithNoGenderChoosesGenderAndName()
+	public void PlayerWithNoGenderChoosesGenderAndName()
 	{
 		Login("carol", "carol123");
 		Run("click ButtonUpdate");
@@ -81,7 +81,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G5_MenuTogglesAndItsItemsDoTheirJobs()
+	public void MenuTogglesAndItsItemsDoTheirJobs()
 	{
 		Run("click ButtonMenu");
 		Assert.Contains("PanelHomeMenu/ButtonGift", Screen);
@@ -114,7 +114,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G6_BalanceReplyUpdatesKoinAndChip()
+	public void BalanceReplyUpdatesKoinAndChip()
 	{
 		server.data.accounts[0].user.balance = 2000000;
 		server.data.accounts[0].user.balancevip = 7000;
@@ -125,7 +125,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G7_HomeMessagesAreWordedByTypeAndShownInTurn()
+	public void HomeMessagesAreWordedByTypeAndShownInTurn()
 	{
 		Assert.Equal(new[] { "bob vừa nạp 50.000 Xu vào tài khoản!", "Chúc mừng alice vừa Ù TRÒN trong bàn Phỏm, và thắng 120.000 Xu!", "Chúc mừng dave vừa tới 3 Bích trong Tiến Lên Miền Nam, và thắng 300.000 Xu!" }, BemContext.GetInstance().lstHomeMsg);
 		Assert.Contains("HomeMessageBox/Label: \"bob vừa nạp", Screen);
@@ -134,14 +134,14 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G8_TransferPushAddsToTheTransferBadge()
+	public void TransferPushAddsToTheTransferBadge()
 	{
 		Lobby.OnDispatch(new KEvent(BemMsgCodes.TRANSFER_NOTIFY, BemSession.Ints(250)));
 		Assert.Contains("ButtonTransfer/SpriteNotify/TextNotify: \"750\"", Screen);
 	}
 
 	[Fact]
-	public void G10_WheelButtonToastsWithNoSpinsElseAsksForTheWheel()
+	public void WheelButtonToastsWithNoSpinsElseAsksForTheWheel()
 	{
 		Run("click ButtonVongQuay");
 		Assert.Contains("Một tài khoản chỉ quay được trên 1 thiết bị!", Screen);
@@ -151,14 +151,14 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G11_TopButtonOpensTheLeaderboard()
+	public void TopButtonOpensTheLeaderboard()
 	{
 		Run("click ButtonTop", "wait 0.5");
 		Assert.Equal("SceneTopLevel", Application.loadedLevelName);
 	}
 
 	[Fact]
-	public void G12_ContactGroupTogglesAndItsButtons()
+	public void ContactGroupTogglesAndItsButtons()
 	{
 		Run("click ButtonContact", "click ButtonPhone", "click ButtonEmail");
 		Assert.Contains("OpenURL tel://0987654321", Engine.Printed);
@@ -170,7 +170,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G13_MCoinShowsItsMessageBox()
+	public void MCoinShowsItsMessageBox()
 	{
 		Run("click ButtonMCoin");
 		Assert.Contains("LabelContent: \"Chức năng đang cập nhật\"", Screen);
@@ -179,14 +179,14 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G14_NewsEventsAndExchangeCallThePhone()
+	public void NewsEventsAndExchangeCallThePhone()
 	{
 		Run("click ButtonNews", "click ButtonEvent", "click ButtonExchange");
 		Assert.Equal(new[] { "news(hi)", "event(hi)", "exchange(hi)" }.Select(c => "AndroidJavaObject com.game.ralvevio.UnityPlayerActivity." + c), Engine.Printed.Where(l => l.Contains("ralvevio")));
 	}
 
 	[Fact]
-	public void G15_TransferFriendsInfoAndFreeKoinAskForTheirScenes()
+	public void TransferFriendsInfoAndFreeKoinAskForTheirScenes()
 	{
 		Run("click ButtonTransfer");
 		Assert.Equal("SceneTranferXu", Engine.LevelRequested);
@@ -201,7 +201,7 @@ public class LobbyTests : GameTest
 	}
 
 	[Fact]
-	public void G16_AvatarIsDownloadedRoundedShownAndKept()
+	public void AvatarIsDownloadedRoundedShownAndKept()
 	{
 		Texture2D avatar = BemContext.GetInstance().mAvatar;
 		Assert.Contains("Button Info/TextureAvt: texture 64x64", Screen);

@@ -7,7 +7,7 @@ using Xunit;
 public class LoginTests : GameTest
 {
 	[Fact]
-	public void L1_OpenShowsSavedPairOrPlaceholders()
+	public void OpenShowsSavedPairOrPlaceholders()
 	{
 		Run("load SceneLogin");
 		Assert.Contains("TextFieldUsername/Label: \"Tên đăng nhập\"", Screen);
@@ -21,7 +21,7 @@ public class LoginTests : GameTest
 	}
 
 	[Fact]
-	public void L11_BackOnceToastsTwiceQuits()
+	public void BackOnceToastsTwiceQuits()
 	{
 		Run("load SceneLogin", "back");
 		Assert.Contains("Ấn quay lại lần nữa để thoát", Screen);
@@ -31,7 +31,7 @@ public class LoginTests : GameTest
 	}
 
 	[Fact]
-	public void L12_NoServerConfirmBoxAfterFifteenTriesAndItsAnswerQuits()
+	public void NoServerConfirmBoxAfterFifteenTriesAndItsAnswerQuits()
 	{
 		TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
 		closed.Start();
@@ -51,7 +51,7 @@ public class LoginServerTests : GameTest
 	public LoginServerTests() { StartServer(); }
 
 	[Fact]
-	public void L2_LoginOpensLobbyWithTheAccountAndSavesThePair()
+	public void LoginOpensLobbyWithTheAccountAndSavesThePair()
 	{
 		Run("load SceneLogin", "wait 1", "click ButtonLogin");
 		Assert.Contains("Hãy nhập tên tài khoản và mật khẩu", Screen);
@@ -68,7 +68,7 @@ public class LoginServerTests : GameTest
 	}
 
 	[Fact]
-	public void L3_QuickLoginGetsThisDevicesGuestAccount()
+	public void QuickLoginGetsThisDevicesGuestAccount()
 	{
 		Run("load SceneLogin", "wait 1", "click ButtonLoginQuick", "wait 1");
 		Assert.Equal("SceneGames", Application.loadedLevelName);
@@ -78,7 +78,7 @@ public class LoginServerTests : GameTest
 	}
 
 	[Fact]
-	public void L4_SdkButtonCallsThePhoneAndItsAnswerLogsInAfterTheInitConfig()
+	public void SdkButtonCallsThePhoneAndItsAnswerLogsInAfterTheInitConfig()
 	{
 		Run("load SceneLogin", "click ButtonSdk");
 		Assert.Contains("AndroidJavaObject com.game.sdamona.UnityPlayerActivity.login(hi)", Engine.Printed);
@@ -88,7 +88,7 @@ public class LoginServerTests : GameTest
 	}
 
 	[Fact]
-	public void L5_FacebookLoginOpensLobbyAndSavesIdAndPass()
+	public void FacebookLoginOpensLobbyAndSavesIdAndPass()
 	{
 		Run("load SceneLogin", "wait 1", "click ButtonLoginFb", "wait 1");
 		Assert.Equal("SceneGames", Application.loadedLevelName);
@@ -97,7 +97,7 @@ public class LoginServerTests : GameTest
 	}
 
 	[Fact]
-	public void L6_RecoverPasswordSendsTheSmsOfTheInitConfig()
+	public void RecoverPasswordSendsTheSmsOfTheInitConfig()
 	{
 		Run("load SceneLogin", "wait 1", "click ButtonForgetPwd", "click ButtonGoTo");
 		Assert.Contains("Hãy nhập tên đăng nhập", Screen);
@@ -107,7 +107,7 @@ public class LoginServerTests : GameTest
 	}
 
 	[Fact]
-	public void L7_L8_RegisterAsksForItsSceneAndFacebookErrorOpensItsUrl()
+	public void RegisterAsksForItsSceneAndFacebookErrorOpensItsUrl()
 	{
 		Run("load SceneLogin", "click ButtonRegister");
 		Assert.Equal("SceneRegister", Engine.LevelRequested);
@@ -117,7 +117,7 @@ public class LoginServerTests : GameTest
 	}
 
 	[Fact]
-	public void L9_NewerVersionOpensUpdateRecommendedGoesOnForcedDoesNot()
+	public void NewerVersionOpensUpdateRecommendedGoesOnForcedDoesNot()
 	{
 		server.data.login.version.versionRcmUpdate = "1.4.0";
 		Login("alice", "alice123");
@@ -133,7 +133,7 @@ public class LoginServerTests : GameTest
 	}
 
 	[Fact]
-	public void L10_PositiveWheelTotalAsksForTheWheel()
+	public void PositiveWheelTotalAsksForTheWheel()
 	{
 		server.data.wheel.lstCommonVector[4].lstIntValue[0] = 3;
 		Login("alice", "alice123");
@@ -142,7 +142,7 @@ public class LoginServerTests : GameTest
 	}
 
 	[Fact]
-	public void L14_RejoinedTableGoesThroughDoJoinTable()
+	public void RejoinedTableGoesThroughDoJoinTable()
 	{
 		Run("load SceneLogin");
 		BemContext.GetInstance().mInfo.mLastLoginType = BemConstants.LOCAL_LOGIN_TYPE_QUICK;

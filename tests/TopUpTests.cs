@@ -11,7 +11,7 @@ public class TopUpTests : GameTest
 	}
 
 	[Fact]
-	public void G9_KoinButtonOpensTopUpOnlyForTopUpTypeOne()
+	public void KoinButtonOpensTopUpOnlyForTopUpTypeOne()
 	{
 		BemContext.GetInstance().mTopUpType = 0;
 		Run("click Button Koin");
@@ -19,7 +19,7 @@ public class TopUpTests : GameTest
 	}
 
 	[Fact]
-	public void P1_OpensWithThePaymentSettings()
+	public void OpensWithThePaymentSettings()
 	{
 		Run("click Button Koin");
 		string screen = Screen;
@@ -39,7 +39,7 @@ public class TopUpTests : GameTest
 	}
 
 	[Fact]
-	public void P2_CardsGoToTheServerWhichDoesNotAcceptThem()
+	public void CardsGoToTheServerWhichDoesNotAcceptThem()
 	{
 		Run("click Button Koin", "click ButtonViettel");
 		Assert.Contains("Hệ thống thẻ Viettel đang bảo trì", Screen);
@@ -54,7 +54,7 @@ public class TopUpTests : GameTest
 	}
 
 	[Fact]
-	public void P3_SmsButtonsSendCodeAndUsernameToTheirNumbers()
+	public void SmsButtonsSendCodeAndUsernameToTheirNumbers()
 	{
 		Run("click Button Koin", "click ButtonSms10");
 		Assert.Contains("SendSms 8676 \"NAP alice\"", Engine.Printed);
@@ -65,7 +65,7 @@ public class TopUpTests : GameTest
 	}
 
 	[Fact]
-	public void P4_RatesTabListsTheCardRatesAndTheCardsTabComesBack()
+	public void RatesTabListsTheCardRatesAndTheCardsTabComesBack()
 	{
 		Run("click Button Koin", "click ButtonTyGia");
 		string[] rows = Screen.Split('\n').Where(l => l.Contains("TyGia/Scroll View/CellSelection(Clone)/LabelTitle")).ToArray();
@@ -79,7 +79,7 @@ public class TopUpTests : GameTest
 	}
 
 	[Fact]
-	public void P5_BitOpensItsHelpPopup()
+	public void BitOpensItsHelpPopup()
 	{
 		Run("click Button Koin", "click ButtonBit");
 		Assert.Contains("PanelBitHelp(Clone)", Screen);
