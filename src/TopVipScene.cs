@@ -25,7 +25,7 @@ public class TopVipScene : BaseScene
         
         goScroll = GameObject.Find("Scroll View");
         uiScroll = goScroll.GetComponent<UIScrollView>();
-        this.ReloadListTopRichUser();
+        this.ReloadListTopVipUser();
     }
 
     public void ScrollStop()
@@ -80,10 +80,9 @@ public class TopVipScene : BaseScene
     }
 
     /// <summary>
-    /// Despite its name, this method requests the VIP list. It clears both lists so the next reply
-    /// lays out from the top.
+    /// Requests the VIP list. It clears both lists so the next reply lays out from the top.
     /// </summary>
-    public void ReloadListTopRichUser()
+    public void ReloadListTopVipUser()
     {
         mListUser.Clear();
         lstGoUser.Clear();
@@ -126,7 +125,7 @@ public class TopVipScene : BaseScene
                 float yCell = heightBottom - mListUser.Count * H_CELL;
                 float xCell = 0;
                 
-                foreach (User userRichProto in gameTopUser.lstUser)
+                foreach (User userVipProto in gameTopUser.lstUser)
                 {
                     Object objCellUserGame = Resources.Load("CellPlayerTopVip", typeof(Object));
                     GameObject goCellPlayerVip = null;
@@ -134,7 +133,7 @@ public class TopVipScene : BaseScene
 
                     CellTopVip cellPlayerVip = goCellPlayerVip.GetComponent<CellTopVip>();
                     int index = this.lstGoUser.Count;
-                    cellPlayerVip.SetUserGameInfo(userRichProto, index);
+                    cellPlayerVip.SetUserGameInfo(userVipProto, index);
                     cellPlayerVip.SetPosition(new Vector2(xCell, yCell));
 
                     ButtonBaseScript buttonPlayerVip = goCellPlayerVip.GetComponent<ButtonBaseScript>();
